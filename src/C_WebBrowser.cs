@@ -7,7 +7,6 @@ using System.Data;
 using System.Windows.Forms;
 using System.IO;
 using SHDocVw;
-using mshtml;
 using System.Xml;
 using System.Text.RegularExpressions;
 using System.Net;

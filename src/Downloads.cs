@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Xml;
-using mshtml;
 namespace aIE {
     public class items: UserControl {
         /// <summary>

@@ -118,7 +118,17 @@ namespace aIE
                 // A new POP3 object is created every round.
                 _pop3 = new POP3(pop3, userName, pwd);
 
-                ArrayList NowMessages_ArrayList = NewMethod();
+                ArrayList NowMessages_ArrayList;
+                try
+                {
+                    NowMessages_ArrayList = NewMethod();
+                }
+                catch
+                {
+                    // An exception from the POP3 call (no connection, a wrong password) ends this
+                    // thread only; uncaught it would end the whole process since .NET 2.0.
+                    return;
+                }
 
                 // The first round only records a baseline, so mail already present raises no
                 // popup.
@@ -158,7 +168,7 @@ namespace aIE
         private System.Collections.ArrayList NewMethod()
         {
             
-            // Exceptions from the POP3 call are not caught here, so they end the polling thread.
+            // Exceptions from the POP3 call are not caught here; Do ends the polling thread on them.
             ArrayList list = _pop3.GetNewMessages(port);
             ArrayList list_allMsgs = new ArrayList();
             for (int i = 0; i < list.Count; i++)
@@ -170,7 +180,7 @@ namespace aIE
 
                 if (message1.To.ToString().Contains("<"))
                 {
-                    _to = message1.To.ToString().Split('<')[1];
+                    _to = message1.To.ToString().Split('<', '>')[1];
                 }
                 else
                 {
@@ -182,7 +192,7 @@ namespace aIE
 
                 if (message1.From.ToString().Contains("<"))
                 {
-                    _from = message1.From.ToString().Split('<')[1];
+                    _from = message1.From.ToString().Split('<', '>')[1];
                 }
                 else
                 {

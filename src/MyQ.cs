@@ -445,7 +445,6 @@ public class MyQ : System.Windows.Forms.Panel{
 						fs.Close();
 					}
 					} else {
-						break;
 					}
 					serviceSocket.Close();
 					Thread.Sleep(20);
@@ -583,6 +582,7 @@ public class MyQ : System.Windows.Forms.Panel{
 					S._Label_ip.MouseDoubleClick +=new MouseEventHandler(this.S_p_MouseDoubleClick);
 					S._Label_name.MouseDoubleClick +=new MouseEventHandler(this.S_p_MouseDoubleClick);
 					S._PictureBox.MouseDoubleClick +=new MouseEventHandler(this.S_p_MouseDoubleClick);
+					S._Label_name.MouseClick +=new MouseEventHandler(this._Label_name_MouseClick);
 					S.MouseEnter += new EventHandler(this.S_p_MouseEnter);
 					S._Label_ip.MouseEnter +=new EventHandler(this.S_p_MouseEnter);
 					S._Label_name.MouseEnter +=new EventHandler(this.S_p_MouseEnter);
@@ -711,8 +711,7 @@ public class MyQ : System.Windows.Forms.Panel{
 				string msg2 = "";
 				try {
 				   for (i = 0; ((i = PackConnector.Receive(bytes)) != 0)&&PackConnector.Connected; Thread.Sleep(8)) {
-					   msg2 = Encoding.Default.GetString(bytes);
-					   string S1 = msg2.Substring(0,5);
+					   msg2 = Encoding.Default.GetString(bytes, 0, i);
 					   if (msg2.IndexOf("##END##") > -1) {
 						   msg2 = msg2.Substring(0, msg2.IndexOf("##END##"));
 						   MSG += msg2;

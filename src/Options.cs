@@ -5,7 +5,6 @@ using System.Xml;
 using System.Windows.Forms;
 using System.Text;
 using System.Web;
-using mshtml;
 
 /// <summary>
 /// Reads and writes the browser settings kept in Options.xml, inside the Web folder next to the

@@ -58,7 +58,7 @@ namespace aIE
         }
 
         //收藏夹路径
-        public static string FavoritesPath = Environment.GetFolderPath(System.Environment.SpecialFolder.Favorites);
+        public static string FavoritesPath = Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), "Favorites");
         //收藏夹xml文件存放路径
         public static string FavoritesSaveFolder = Application.StartupPath + "\\Web";
         public static string FavoritesSaveFileName = FavoritesSaveFolder +  "\\FavoritesLists.xml";

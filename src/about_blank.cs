@@ -99,7 +99,7 @@ namespace aIE
             //---------------
             _TextBox = new TextBox();
             _TextBox.AutoCompleteMode = AutoCompleteMode.Suggest;
-            _TextBox.AutoCompleteSource = AutoCompleteSource.AllSystemSources;
+            _TextBox.AutoCompleteSource = AutoCompleteSource.CustomSource;
             _TextBox.BorderStyle = BorderStyle.FixedSingle;
             _TextBox.Width = 240;
             _TextBox.Top = 0;
@@ -108,6 +108,10 @@ namespace aIE
             _TextBox.ForeColor = Color.Gray;
             _TextBox.KeyDown += new KeyEventHandler(_TextBox_KeyDown);
             S_panel.Controls.Add(_TextBox);
+            Timer _T2 = new Timer();
+            _T2.Interval = 500;
+            _T2.Tick += new EventHandler(_T_Tick2);
+            _T2.Start();
             //--------------
             PictureBox _PictureBox1 = new PictureBox();
             _PictureBox1.Text = "搜索";

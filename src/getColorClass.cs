@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using mshtml;
 using Microsoft.Win32;
 
 namespace aIE

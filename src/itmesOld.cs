@@ -8,7 +8,7 @@ using System.Data;
 using System.IO;
 using System.Diagnostics;   
 
-using items;
+using static aIE.items;
 
 namespace aIE {
 	public class itmesOld : System.Windows.Forms.UserControl {

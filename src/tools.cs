@@ -292,6 +292,46 @@ namespace aIE
                 return _diyPanel;
             }
         }
+        /// <summary>
+        /// 显示工具网页的pane，放在panelContent里：web_Get显示网页，lbTxt是加载等待的提示文字
+        /// </summary>
+        public Panel ShowPanel
+        {
+            get
+            {
+                if (_showPanel == null)
+                {
+                    _showPanel = new Panel();
+                    _showPanel.Top = 10;
+                    _showPanel.Left = 10;
+                    _showPanel.Width = 460;
+                    _showPanel.Height = 198;
+                    _showPanel.BackColor = Color.FromArgb(250, 241, 242);
+                    panelContent.Controls.Add(_showPanel);
+
+                    lbTxt = new Label();
+                    lbTxt.Text = "正在加载，请稍候……";
+                    lbTxt.Dock = DockStyle.Fill;
+                    lbTxt.TextAlign = ContentAlignment.MiddleCenter;
+                    lbTxt.BackColor = Color.Transparent;
+                    _showPanel.Controls.Add(lbTxt);
+
+                    web_Get = new WebBrowser();
+                    web_Get.Dock = DockStyle.Fill;
+                    web_Get.Visible = false;
+                    web_Get.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(web_Get_DocumentCompleted);
+                    _showPanel.Controls.Add(web_Get);
+                    try
+                    {
+                        ((SHDocVw.WebBrowser_V1)web_Get.ActiveXInstance).NewWindow += new SHDocVw.DWebBrowserEvents_NewWindowEventHandler(CreatWeb_NewWindow);
+                    }
+                    catch { }
+                }
+                // The custom tools navigate without NewMethod, so the content area is shown here.
+                panelContent.Visible = true;
+                return _showPanel;
+            }
+        }
         private void web_Get_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
             WebBrowser wb1 = (WebBrowser)sender;
@@ -875,7 +915,7 @@ namespace aIE
             _showPanel.Visible = true;
             web_Get.Visible = false;
             lbTxt.Visible = true;
-            Label _labName = (Label)((items)sender).Controls[1];
+            Label _labName = (Label)((toolItems)sender).Controls[1];
             if (JugeWebURL(this.getUrl(_labName.Text.Trim())))
                 NewMethod(_labName);
         }
