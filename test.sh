@@ -19,4 +19,26 @@ python3 stubs/web/server.py $port & web=$!
 trap 'kill $web' EXIT
 export http_proxy=http://127.0.0.1:$port no_proxy=127.0.0.1,localhost
 export PATH="$PWD/stubs/net:$PATH" LANG=C.UTF-8 MONO_IOMAP=all MONO_BROWSER_ENGINE=webkit
-cd $out && xvfb-run -a -s "-screen 0 1280x1024x24" mono xunit.console.exe aIE.Tests.dll -noshadow -parallel none "$@"
+# Fewer collections, so fewer runs of Mono's WinForms finalizers, which can crash it.
+export MONO_GC_PARAMS=nursery-size=256m
+# Each test class runs in a process of its own, as each start of the program does: a window's
+# LAN-chat ports and timers outlive it inside one process. A class passes when its summary
+# line shows no failure (Mono may still crash in a finalizer after the summary).
+classes=$(for f in tests/*Tests.cs; do ns=$(sed -n 's/^namespace \([A-Za-z.]*\).*/\1./p' $f)
+    grep -o "^ *public class [A-Za-z]*Tests\b" $f | sed "s/.*class /$ns/"; done)
+cd $out
+passed=0; failed=0
+for c in $classes; do
+    for try in 1 2 3; do
+        timeout 600 xvfb-run -a -s "-screen 0 1280x1024x24" mono xunit.console.exe aIE.Tests.dll -noshadow -noappdomain -parallel none -class $c "$@" > $c.log 2>&1
+        # A crash of Mono itself before the summary (no test result at all) is run again, up to three times.
+        grep -q "Total:" $c.log && break
+    done
+    grep -v "^\s*at \|warning" $c.log | grep -v "^$"
+    sum=$(grep "Total:" $c.log)
+    t=$(echo "$sum" | sed -n 's/.*Total: \([0-9]*\).*/\1/p'); f=$(echo "$sum" | sed -n 's/.*Errors: \([0-9]*\), Failed: \([0-9]*\).*/\1+\2/p')
+    if [ -z "$t" ]; then failed=$((failed + 1)); echo "$c: no summary"
+    else failed=$((failed + $f)); passed=$((passed + t - ($f))); fi
+done
+echo "$passed passed, $failed failed"
+[ $failed = 0 ]

@@ -20,7 +20,7 @@ namespace aIE
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.Manual;
             this.BackColor = Color.White;
-            this.Size = new Size(190, 122);
+            this.Size = new Size(186, 174);
 
             Label _Label = new Label();
             _Label.Text = "颜色";
@@ -48,32 +48,26 @@ namespace aIE
             _Label2.Left = 6;
             _Label2.Top = 76;
             this.Controls.Add(_Label2);
-            Panel _Panel = new Panel();
-            _Panel.Left = 40;
-            _Panel.Top = 72;
-            _Panel.Width = 144;
-            _Panel.Height = 22;
-            _Panel.AutoScroll = true;
             for (int i = 0; i < C_MainForm._Bitmap.Length; i++)
             {
                 PictureBox _PictureBox = new PictureBox();
                 _PictureBox.Width = 20;
                 _PictureBox.Height = 20;
-                _PictureBox.Left = i * 22;
-                _PictureBox.Top = 0;
+                _PictureBox.Left = 6 + (i % 7) * 25;
+                _PictureBox.Top = 94 + (i / 7) * 25;
                 _PictureBox.BackgroundImage = C_MainForm._Bitmap[i];
                 _PictureBox.BackgroundImageLayout = ImageLayout.Stretch;
+                _PictureBox.BorderStyle = BorderStyle.FixedSingle;
                 _PictureBox.Tag = i;
                 _PictureBox.Cursor = Cursors.Hand;
                 _PictureBox.Click += new EventHandler(_PictureBox_Click);
-                _Panel.Controls.Add(_PictureBox);
+                this.Controls.Add(_PictureBox);
             }
-            this.Controls.Add(_Panel);
 
             Button _Button = new Button();
             _Button.Text = "屏幕取色";
             _Button.Left = 6;
-            _Button.Top = 96;
+            _Button.Top = 146;
             _Button.Width = 80;
             _Button.Height = 22;
             _Button.Click += new EventHandler(_Button_Click);

@@ -35,7 +35,7 @@ namespace aIE
         {
             C_mainF = _MainForm;
             this.Width = 222;
-            this.Height = 26;
+            this.Height = 30;
 
             M_AxWMP = new AxWMPLib.AxWindowsMediaPlayer();
             M_AxWMP.Visible = false;
@@ -51,7 +51,7 @@ namespace aIE
                 _PictureBox.Width = 20;
                 _PictureBox.Height = 20;
                 _PictureBox.Left = 4 + i * 22;
-                _PictureBox.Top = 3;
+                _PictureBox.Top = 5;
                 _PictureBox.BackColor = Color.Transparent;
                 _PictureBox.Image = C_mainF.getImage(Properties.Resources.music_pic, i * 22, 0, 20, 20);
                 _PictureBox.AccessibleName = _names[i];
@@ -65,7 +65,7 @@ namespace aIE
             M_musicSoundProgress_b.Width = 60;
             M_musicSoundProgress_b.Height = 5;
             M_musicSoundProgress_b.Left = 118;
-            M_musicSoundProgress_b.Top = 11;
+            M_musicSoundProgress_b.Top = 13;
             M_musicSoundProgress_b.BackgroundImage = C_mainF.getImage(Properties.Resources.music_pic, 0, 44, 60, 5);
             M_musicSoundProgress_b.MouseDown += new MouseEventHandler(M_musicSound_MouseDown);
 
@@ -79,7 +79,7 @@ namespace aIE
             M_musicSoundBar = new PictureBox();
             M_musicSoundBar.Width = 10;
             M_musicSoundBar.Height = 11;
-            M_musicSoundBar.Top = 8;
+            M_musicSoundBar.Top = 10;
             M_musicSoundBar.BackColor = Color.Transparent;
             M_musicSoundBar.Image = C_mainF.getImage(Properties.Resources.music_pic, 110, 44, 10, 11);
 
@@ -94,7 +94,7 @@ namespace aIE
             _Mode.Width = 14;
             _Mode.Height = 20;
             _Mode.Left = 184;
-            _Mode.Top = 3;
+            _Mode.Top = 5;
             _Mode.BackColor = Color.Transparent;
             _Mode.SizeMode = PictureBoxSizeMode.CenterImage;
             _Mode.Image = C_mainF.getImage(Properties.Resources.music_pic, 205, 66, 7, 7);
@@ -109,7 +109,7 @@ namespace aIE
             _ListButton.Width = 18;
             _ListButton.Height = 20;
             _ListButton.Left = 200;
-            _ListButton.Top = 3;
+            _ListButton.Top = 5;
             _ListButton.BackColor = Color.Transparent;
             _ListButton.Image = C_mainF.getImage(Properties.Resources.music_pic, 132, 0, 18, 20);
             _ListButton.AccessibleName = "播放列表";

@@ -67,13 +67,20 @@ namespace aIE
 		}
 
 		/// <summary>
-		/// Finalizer disposes the three child controls.
+		/// Finalizer disposes the three child controls. Under Mono that can throw on the finalizer
+		/// thread, which would end the process, so a failure is ignored.
 		/// </summary>
 		~C_Panel()
 		{
-			_Label.Dispose();
-			_PictureBox.Dispose();
-			_PictureBox_Close.Dispose();
+			try
+			{
+				_Label.Dispose();
+				_PictureBox.Dispose();
+				_PictureBox_Close.Dispose();
+			}
+			catch
+			{
+			}
 		}
 	}
 }

@@ -545,6 +545,8 @@ namespace aIE
                         }
                     }
                     checkC_PanelWidth();
+                    // 标签的文字和图标跟着换了位置的网页走
+                    C_MainForm.reUrl();
                 }
             }
             C_MainForm.moveBiaoQian.Visible = false;
@@ -645,7 +647,7 @@ namespace aIE
         {
             // The marker is hidden when its position falls outside the visible strip, as for tabs
             // scrolled out of view.
-            if (C_MainForm.moveBiaoQian.Left < C_MainForm.web_list.Left || C_MainForm.moveBiaoQian.Left > C_MainForm.web_list.Left + C_MainForm.web_list.Width)
+            if (C_MainForm.moveBiaoQian.Left < C_MainForm.web_list.Left - 4 || C_MainForm.moveBiaoQian.Left > C_MainForm.web_list.Left + C_MainForm.web_list.Width)
             {
                 C_MainForm.moveBiaoQian.Visible = false;
             }
@@ -1082,6 +1084,8 @@ namespace aIE
             catch
             {
             }
+            // 标题、地址和标签文字换成留下的当前标签
+            C_MainForm.reUrl();
             isDelete();
         }
         public void deleteWebbrowser_C_ALL(int index)
@@ -1116,14 +1120,14 @@ namespace aIE
                         try
                         {
                             String mainPage = "res.dll/";
-                            if (((WebBrowser)C_ArrayList[index]).Url.OriginalString.ToString() != "about:blank" && ((WebBrowser)C_ArrayList[index]).Url.OriginalString.ToString().ToLower().IndexOf(mainPage.ToLower()) < 0)
+                            if (l_WebBrowser.Url.OriginalString.ToString() != "about:blank" && l_WebBrowser.Url.OriginalString.ToString().ToLower().IndexOf(mainPage.ToLower()) < 0)
                             {
                                 CloseWebbrowser.Add(l_WebBrowser.Url.OriginalString.ToString());
                                 writeHistoryUrl(l_WebBrowser.Url.OriginalString.ToString(), l_WebBrowser.Document.Domain.ToString(), l_WebBrowser.DocumentTitle.ToString().Trim());
                             }
                             l_WebBrowser.Dispose();
                             C_MainForm.qingkongZiyuan();
-                            C_MainForm.clearIsClose((WebBrowser)C_ArrayList[index]);
+                            C_MainForm.clearIsClose(l_WebBrowser);
                         }
                         catch
                         {
@@ -1144,6 +1148,7 @@ namespace aIE
                 C_MainForm.web_list.Controls.Add(_CC);
                 C_MainForm.web_list.AccessibleDescription = "0";
                 C_MainForm.web_list.AutoScrollPosition = new System.Drawing.Point(0, 0);
+                C_MainForm.reUrl();
             }
             C_MainForm.qingkongZiyuan();
             try
@@ -1379,7 +1384,7 @@ namespace aIE
             String l_fullDir = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(l_filePath));
             // The resolved file must lie directly in IcoCache; a name that resolves to any other
             // folder is refused.
-            if (!String.Equals(l_fullDir, System.IO.Path.GetFullPath(l_Path).TrimEnd('\\'), StringComparison.OrdinalIgnoreCase))
+            if (!String.Equals(l_fullDir, System.IO.Path.GetFullPath(l_Path).TrimEnd(System.IO.Path.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
@@ -1387,6 +1392,9 @@ namespace aIE
             if (!System.IO.File.Exists(l_filePath))
             {
                 C_WebBrowser.SaveFileFromUrl(l_filePath, "http://" + _siteName + "/favicon.ico");
+                // 图标取到后，在界面线程上把它放进标签
+                if (System.IO.File.Exists(l_filePath))
+                    C_MainForm.BeginInvoke(new MethodInvoker(C_MainForm.reUrl));
             }
         }
         /// <summary>
@@ -1412,6 +1420,7 @@ namespace aIE
                     Size = Response.ContentLength;
 
                 }
+                Response.Close();
             }
             catch (Exception ex)
             {
@@ -1494,6 +1503,7 @@ namespace aIE
                 xe1.SetAttribute("Title", n_title);
                 xe1.SetAttribute("Date", n_data);
                 xmlnode.AppendChild(xe1);
+                C_MainForm._list.Add(new historyClass(dz1, n_title, dz2, n_data));
 
 
             }

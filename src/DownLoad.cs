@@ -66,15 +66,16 @@ namespace aIE
 
                 itme.LoadOver = true;
 
-                if (System.IO.File.Exists(_dn.SaveFilePath))
+                // FileName, not _dn's fields: those already hold a later download's path and name.
+                if (System.IO.File.Exists(FileName))
                 {
                     System.Drawing.Image.GetThumbnailImageAbort callb = new
 System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback);
 
-                    itme.Image = Fun.ExtractIcon(_dn.SaveFilePath,0).ToBitmap().
+                    itme.Image = Fun.ExtractIcon(FileName,0).ToBitmap().
                         GetThumbnailImage(24, 24, callb, System.IntPtr.Zero);
 
-                    writeInfo.changeLoadTF(listXml, _dn.SaveFileName);
+                    writeInfo.changeLoadTF(listXml, FileName.Substring(FileName.LastIndexOf("\\") + 1));
                 }
 
 
@@ -84,9 +85,9 @@ System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback);
 
                 // A cancelled download leaves a partial file, so it is deleted and normal is reset
                 // for the next use.
-                if (System.IO.File.Exists(_dn.SaveFilePath) && !normal)
+                if (System.IO.File.Exists(FileName) && !normal)
                 {
-                    System.IO.File.Delete(_dn.SaveFilePath);
+                    System.IO.File.Delete(FileName);
                     normal = true;
 
                 }
@@ -97,9 +98,9 @@ System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback);
 
                 itme.fileInfo = "文件下载失败，请重试！";
 
-                if (System.IO.File.Exists(_dn.SaveFilePath) && !normal)
+                if (System.IO.File.Exists(FileName) && !normal)
                 {
-                    System.IO.File.Delete(_dn.SaveFilePath);
+                    System.IO.File.Delete(FileName);
                     normal = true;
 
                 }
@@ -133,6 +134,7 @@ System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback);
                     itme = new items();
                     itme.OpenFile = _dn.SaveFilePath;
                     itme.fileInfo = _dn.SaveFileName;
+                    itme.FileName = _dn.SaveFileName;
                     itme.CloseImage = _dn.getImage(aIE.Properties.Resources.dw, 0, 567, 28, 30);
                     itme.CloseEnterImage = _dn.getImage(aIE.Properties.Resources.dw, 28, 566, 28, 30);
                     itme.Dl = this;

@@ -64,7 +64,7 @@ namespace aIE {
         private Image _image;
         public Image Image {
             get { return _image; }
-            set { pictureBox1.Image = value; }
+            set { if (this.InvokeRequired) { if (this.IsHandleCreated) this.BeginInvoke(new MethodInvoker(() => Image = value)); return; } pictureBox1.Image = value; }
         }
         private Color _bgColor;
         public Color BgColor {
@@ -80,16 +80,22 @@ namespace aIE {
             get { return _maxLength; }
         }
         private int _values;
+        private bool _valuesPosted;
         public int Values {
             set {
+                // The download thread sets Values, Image and fileInfo: the row changes on its own
+                // thread (two threads painting break Mono's GDI+), and not once the row is gone.
+                // One progress update waits at a time and shows the latest value.
+                if (this.InvokeRequired) { _values = value; if (!_valuesPosted && this.IsHandleCreated) { _valuesPosted = true; this.BeginInvoke(new MethodInvoker(() => { _valuesPosted = false; Values = _values; })); } return; }
                 _values = value;
                 // MaxLength must be above zero before Values is set. At zero the ratio is infinite
                 // or NaN and Convert.ToInt32 throws.
                 double s = (double)value / (double)this.MaxLength;
                 // Crops a strip 26 high starting at (66, 618) in the sprite, as wide as the done
                 // fraction of 195, which is the fixed width of process. For 512 of 1024 bytes, s =
-                // 0.5 and the width is 98, because 97.5 rounds to even.
-                this.process.Image = (Image)getImage(aIE.Properties.Resources.dw, 66, 618, Convert.ToInt32(s * 195), 26);
+                // 0.5 and the width is 98, because 97.5 rounds to even; at least 1, as a Bitmap
+                // cannot be zero wide (the first KB of a file over 390 KB).
+                this.process.Image = (Image)getImage(aIE.Properties.Resources.dw, 66, 618, Math.Max(1, Convert.ToInt32(s * 195)), 26);
                 this.i++;
                 // The percentage and sizes use the same ratio. 512 of 1024 bytes reads "50%
                 // 0KB/1KB".
@@ -117,7 +123,7 @@ namespace aIE {
         public bool LoadOver { set { _loadOver = value; } get { return _loadOver; } }
 
         public string fileInfo {
-            set { this.label1.Text = value; }
+            set { if (this.InvokeRequired) { if (this.IsHandleCreated) this.BeginInvoke(new MethodInvoker(() => fileInfo = value)); return; } this.label1.Text = value; }
         }
         private Bitmap _closeImage;
         public Bitmap CloseImage { get { return _closeImage; } set { _closeImage = value; } }
@@ -254,8 +260,8 @@ namespace aIE {
                 if (showForm) {
                     if (delFile) {
                         if (Dl != null) this.Dl.normal = false;
-                        if (File.Exists(this.FileName)) {
-                            File.Delete(this.FileName);
+                        if (File.Exists(this.OpenFile)) {
+                            File.Delete(this.OpenFile);
                         }
                     }
 
@@ -502,7 +508,8 @@ namespace aIE {
                         File.Delete(this.it.OpenFile);
                     }
                 }
-                this.Dispose();
+                // Close ends the modal loop: after Hide alone Mono leaves the other windows disabled.
+                this.Close(); this.Dispose();
             } catch { }
         }
     }    

@@ -107,7 +107,7 @@ namespace aIE
             string r = "";
             // Every byte is percent-encoded, ASCII included. For example, "中" (UTF-8 E4 B8 AD)
             // gives "%E4%B8%AD".
-            foreach (byte b in bts) r += string.Format("%{0:X}", b);
+            foreach (byte b in bts) r += string.Format("%{0:X2}", b);
             return r;
 
         }

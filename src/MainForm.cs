@@ -206,6 +206,10 @@ namespace aIE
             this.progressBar_web.Size = new System.Drawing.Size(100, 14);
             this.progressBar_web.TabIndex = 14;
             this.Controls.Add(this.progressBar_web);
+            // The numbers above are designer units (6x12 font), so the bar is scaled as the
+            // designer's controls were, then raised above the status bar picture pictureBox8.
+            this.progressBar_web.Scale(new SizeF(this.CurrentAutoScaleDimensions.Width / 6F, this.CurrentAutoScaleDimensions.Height / 12F));
+            this.progressBar_web.BringToFront();
 
             //背景色集合
             this._Bitmap = new Bitmap[] { this.getImage(Properties.Resources.C_bj, 0, 37, 19, 27), Properties.Resources.BJ1, Properties.Resources.BJ2, Properties.Resources.BJ3, Properties.Resources.BJ4, Properties.Resources.BJ5, Properties.Resources.BJ6, Properties.Resources.BJ7, Properties.Resources.BJ8, Properties.Resources.BJ9, Properties.Resources.BJ10, Properties.Resources.BJ11, Properties.Resources.BJ12 };
@@ -725,8 +729,11 @@ namespace aIE
         {
             try
             {
-                int tY = e.Y;
-                int tX = e.X;
+                // The pointer in this form's client coordinates: under Mono the event carries
+                // coordinates relative to the control under the pointer.
+                Point _Point = this.PointToClient(Control.MousePosition);
+                int tY = _Point.Y;
+                int tX = _Point.X;
                 // The hit tests run in order: the music list first (wheel scrolls it), then the
                 // rest of the music panel (wheel changes volume), then the 24 px tab strip row
                 // (wheel pages tabs), and anywhere else focuses the page body. Any exception, such

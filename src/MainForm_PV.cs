@@ -368,7 +368,12 @@ namespace aIE
 						_Json = (historyClass)_arr[_R];
 					}
 					else
+					{
+						// 结果比现有的行少：多出的旧行去掉
+						while (C_list.Controls.Count > i)
+							C_list.Controls.RemoveAt(i);
 						return ;
+					}
 					Label _label = (Label)C_list.Controls[i];
 					// Each row keeps the order picture, URL label, title label. The adds at the
 					// end of the else branch create that order, and _Label_MouseClick reads index
@@ -380,7 +385,7 @@ namespace aIE
 					{
 						try
 						{
-							_PictureBox.Image = Image.FromFile(Application.StartupPath.ToString() + "\\IcoCache\\" + _Json.Domain + ".ico");
+							_PictureBox.Image = Image.FromFile(Path.Combine(Path.Combine(Application.StartupPath, "IcoCache"), _Json.Domain + ".ico"));
 						}
 						catch
 						{
@@ -400,6 +405,7 @@ namespace aIE
 				// This builds at most 18 rows, newest first. With fewer entries the index goes
 				// negative, the cast in the try fails and the method returns. For example, 5
 				// entries give rows at Top 0, 22, 44, 66 and 88, then i = -1 ends the loop.
+				C_list.Controls.Clear();
 				for (int i = _arr.Count - 1; i >= _arr.Count - 18; i--)
 				{
 					historyClass _Json;
@@ -430,7 +436,7 @@ namespace aIE
 					{
 						try
 						{
-							_PictureBox.Image = Image.FromFile(Application.StartupPath.ToString() + "\\IcoCache\\" + _Json.Domain + ".ico");
+							_PictureBox.Image = Image.FromFile(Path.Combine(Path.Combine(Application.StartupPath, "IcoCache"), _Json.Domain + ".ico"));
 						}
 						catch
 						{

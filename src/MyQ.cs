@@ -130,6 +130,7 @@ public class MyQ : System.Windows.Forms.Panel{
 				RadioButton2.Top = 140;
 				RadioButton2.Left = 100;
 				LB_Panel.Controls.Add(RadioButton2);
+				RadioButton2.BringToFront();
 				
 				if(sex == "女")
 				{
@@ -350,6 +351,7 @@ public class MyQ : System.Windows.Forms.Panel{
 				newname = h;
 				}
 				old_Label.Text = "昵称: "+newname;
+				_TextBox.LostFocus -= new System.EventHandler(_TextBox_LostFocus);
 				_TextBox.Dispose();
 				
 				if (!Directory.Exists(QFolder)) {
@@ -684,6 +686,7 @@ public class MyQ : System.Windows.Forms.Panel{
 					Listener.Listen(1024);
 				} catch (Exception e) {
 					MessageBox.Show(e.Message);//发生错误，捕获并提醒
+					return;
 				}
 				while (true) {
 					try {

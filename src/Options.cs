@@ -165,14 +165,16 @@ public class Options
                         {
                             // An element outside the known names means the file is discarded and
                             // rebuilt from defaults.
+                            // The reader is closed first so the delete is not refused, and the
+                            // rebuilt defaults are what this call returns.
+                            _XmlTextReader.Close();
                             try
                             {
-                                // A failed delete is ignored here, so the recursive call sees
-                                // whatever file is left.
                                 System.IO.File.Delete(_Options);
                             }
                             catch { }
                             init(ref DefaultWeb, ref OpenStartPage, ref IE_MainPage, ref newAndFocus, ref newAndLast, ref FormColor, ref BitMapNum);
+                            return;
                         }
                     }
                 }

@@ -6,13 +6,14 @@ namespace aIE
 	{
 		bool pic_yes;
 		/// <summary>
-		/// Only stores the flag in a field; the base AllowDrop is never set.
+		/// Keeps the flag in a field and passes it to the base, which registers the drop target.
 		/// </summary>
 		public override bool AllowDrop
 		{ 
 			set
 			{
 				pic_yes = value;
+				base.AllowDrop = value;
 			}
 			get
 			{

@@ -361,9 +361,9 @@ namespace aIE
         /// </summary>
         private static bool IsUnderFavorites(string path)
         {
-            // The trailing backslash stops a sibling such as "Favorites2" from counting as inside
+            // The trailing separator stops a sibling such as "Favorites2" from counting as inside
             // "Favorites". Case is ignored, as in Windows paths.
-            string basePath = Path.GetFullPath(FavoritesPath).TrimEnd('\\') + "\\";
+            string basePath = Path.GetFullPath(FavoritesPath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             return Path.GetFullPath(path).StartsWith(basePath, StringComparison.OrdinalIgnoreCase);
         }
 

@@ -806,7 +806,14 @@ namespace aIE
             _WebBrowser.Width = width2;
             _WebBrowser.Height = height2;
             Snapshot ss = new Snapshot();
-            using (Bitmap src = ss.TakeSnapshot(_WebBrowser.ActiveXInstance, new Rectangle(0, 0, width2, height2)))
+            // Under Mono there is no ActiveX object: the snapshot gets none and comes back blank.
+            object _ActiveX = null;
+            try
+            {
+                _ActiveX = _WebBrowser.ActiveXInstance;
+            }
+            catch { }
+            using (Bitmap src = ss.TakeSnapshot(_ActiveX, new Rectangle(0, 0, width2, height2)))
             {
                 if (!Directory.Exists(UrlFolder + "Pic\\"))
                 {
@@ -907,7 +914,7 @@ namespace aIE
                     Panel _Panel1 = (Panel)Controls[i];
                     if (_Panel1.Name != "Edit" && _Panel1.Name != "Search")
                     {
-                        int ii = i % 3;
+                        int ii = int.Parse(_Panel1.Name.Replace("U", "")) % 3;
                         _Panel1.Left = ii * (_Panel1.Width + 30) + this.Width / 2 - 360;
                     }
                 }

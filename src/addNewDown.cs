@@ -214,8 +214,8 @@ namespace aIE
         private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
         {
             // The last item is the delete-all entry: selecting it deletes the file and rebuilds
-            // the list.
-            if (comboBox1.SelectedIndex == comboBox1.Items.Count - 1)
+            // the list. Binding selects the first row as it is added (Count 1), which is not a pick.
+            if (comboBox1.Items.Count > 1 && comboBox1.SelectedIndex == comboBox1.Items.Count - 1)
             {
                 File.Delete(saveDirXML);
                 delAll = true;
@@ -262,7 +262,8 @@ namespace aIE
 
         private void readClibord()
         {
-            if (Clipboard.GetDataObject().ToString() != "")
+            // Mono gives null for an empty clipboard (Windows gives an empty data object).
+            if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().ToString() != "")
             {
                 // Only http and https addresses are taken from the clipboard, although ftp is
                 // accepted when typed.

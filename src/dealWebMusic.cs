@@ -23,7 +23,7 @@ namespace aIE
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
+            this.StartPosition = FormStartPosition.CenterScreen;
             this.ClientSize = new Size(340, 90);
 
             Label _Label = new Label();

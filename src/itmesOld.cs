@@ -533,7 +533,8 @@ namespace aIE {
 				if(ck.Checked) {//删除文件
 					if(File.Exists(it.OpenFile)) File.Delete(it.OpenFile);
 				}
-				this.Dispose();
+				// Close ends the modal loop: after Hide alone Mono leaves the other windows disabled.
+				this.Close(); this.Dispose();
 			}catch{}
 		}		 
 	}  

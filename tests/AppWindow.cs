@@ -7,23 +7,34 @@ using aIE;
 /// <summary>Opens the main window as Program.Main does and pumps its messages.</summary>
 static class AppWindow
 {
-    public static MainForm Open()
+    public static MainForm Open(Action<MainForm> before = null)
     {
         if (Program.ProgramStarted == null)
             Program.ProgramStarted = new EventWaitHandle(false, EventResetMode.AutoReset);
         var form = new MainForm();
+        if (before != null)
+            before(form);
         form.Show();
         Pump(() => form.CC_WebBrowser != null && form.CC_WebBrowser.C_ArrayList.Count > 0, 5000);
         return form;
     }
 
-    /// <summary>Pumps messages until done() holds or the time is up; returns done().</summary>
+    /// <summary>
+    /// Pumps messages until done() holds or the time is up; returns done(). Timers of windows
+    /// that earlier tests closed still tick here and may throw: the program would go on, so does this.
+    /// </summary>
     public static bool Pump(Func<bool> done, int ms)
     {
         var end = DateTime.Now.AddMilliseconds(ms);
         while (!done() && DateTime.Now < end)
         {
-            Application.DoEvents();
+            try
+            {
+                Application.DoEvents();
+            }
+            catch (Exception)
+            {
+            }
             Thread.Sleep(10);
         }
         return done();

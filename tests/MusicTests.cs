@@ -1,8 +1,8 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using aIE;
@@ -20,7 +20,7 @@ public class MusicTests : IDisposable
         f = new MainForm();
         f.MusicFolder = dir + "/Music/";
         f.MusicList = dir + "/Music/List.xml";
-        typeof(MainForm).GetMethod("MusicClass", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, null);
+        AppWindow.Call(f, "MusicClass");
         IntPtr _h = f.CC_Music.Handle;
     }
 
@@ -112,9 +112,7 @@ public class MusicTests : IDisposable
         f.CC_Music.M_AxWMP.PlayStateChange += (s, e) => { if (e.newState == 3) played.Add(f.Music_text.Text); };
 
         f.CC_Music._L_bj_MouseDoubleClick(f.CC_Music.M_P.Controls[start], new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
-        DateTime end = DateTime.Now.AddSeconds(2);
-        while (played.Count < 2 && DateTime.Now < end)
-            Application.DoEvents();
+        AppWindow.Pump(() => played.Count == 2, 2000);
 
         if (expected == "")
             Assert.Equal(1, played.Count);
@@ -124,8 +122,8 @@ public class MusicTests : IDisposable
             Assert.Equal(expected, played[1]);
     }
 
-    // MainForm_MouseWheel over the player moves the volume fill 10 px a notch, kept within the
-    // track, and the volume is the fill's share of the track.
+    // MainForm_MouseWheel with the pointer on the slid-in player moves the volume fill 10 px a
+    // notch, kept within the track, and the volume is the fill's share of the track.
     [Theory]
     [InlineData(30, 120, 40)]
     [InlineData(55, 120, 60)]
@@ -133,9 +131,10 @@ public class MusicTests : IDisposable
     public void Wheel_OverPlayer_SetsVolumeFromBarWidth(int width, int delta, int newWidth)
     {
         C_Music m = f.CC_Music;
+        m.Top = 24;
         m.M_musicSoundProgress.Width = width;
-        typeof(MainForm).GetMethod("MainForm_MouseWheel", BindingFlags.NonPublic | BindingFlags.Instance)
-            .Invoke(f, new object[] { f, new MouseEventArgs(MouseButtons.None, 0, m.Left + 5, m.Top + 5, delta) });
+        Cursor.Position = f.PointToScreen(new Point(m.Left + 5, m.Top + 5));
+        AppWindow.Call(f, "MainForm_MouseWheel", f, new MouseEventArgs(MouseButtons.None, 0, 5, 5, delta));
         Assert.Equal(newWidth, m.M_musicSoundProgress.Width);
         Assert.Equal((int)Math.Round(newWidth * 100m / m.M_musicSoundProgress_b.Width), m.M_AxWMP.settings.volume);
         Assert.Equal(m.M_musicSoundProgress.Left + newWidth - 5, m.M_musicSoundBar.Left);
