@@ -220,6 +220,7 @@ namespace aIE
 			if (_B.Length == 1)
 				_B = "0" + _B;
 			String _Color = "#" + _R + _G + _B;
+			FormColor = _Color;
 			Options.setIt(DefaultWeb, OpenStartPage, IE_MainPage, newAndFocus, newAndLast, _Color, bitmapnum);
 		}
 

@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Collections;
 using System.Linq;
+using System.Runtime.CompilerServices;
 
 namespace aIE
 {
@@ -14,6 +15,8 @@ namespace aIE
         /// <summary>
         /// Overwrites the file with a single entry marked "false".
         /// </summary>
+        // Download threads and the window write and read the list: one at a time.
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void writeFileXML(string filename, string name, string file)
         {
             XmlDocument myXmlDocument = new XmlDocument();
@@ -28,6 +31,7 @@ namespace aIE
             myXmlDocument.Save(filename);
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void inserXML(string filename, string name, string file)
         {
             XmlDocument myXmlDocument = new XmlDocument();
@@ -56,6 +60,7 @@ namespace aIE
             myXmlDocument.Save(filename);
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void changeLoadTF(string filename, string name)
         {
             XmlDocument myXmlDocument = new XmlDocument();
@@ -75,6 +80,7 @@ namespace aIE
             }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static ArrayList readList(string filename)
         {
             ArrayList readest = new ArrayList();
