@@ -87,7 +87,7 @@ namespace aIE
 
         public string getNotClose()
         {
-            return StartPageDate.S_getNotClose(notCloseList);
+            return notCloseLast ?? StartPageDate.S_getNotClose(notCloseList);
         }
 
         public void createSCJFolder(string Name)

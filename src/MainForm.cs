@@ -206,9 +206,10 @@ namespace aIE
             this.progressBar_web.Size = new System.Drawing.Size(100, 14);
             this.progressBar_web.TabIndex = 14;
             this.Controls.Add(this.progressBar_web);
-            // The numbers above are designer units (6x12 font), so the bar is scaled as the
-            // designer's controls were, then raised above the status bar picture pictureBox8.
-            this.progressBar_web.Scale(new SizeF(this.CurrentAutoScaleDimensions.Width / 6F, this.CurrentAutoScaleDimensions.Height / 12F));
+            // The numbers above are designer units (6x12 font): the bar keeps the 100x14 its fill
+            // is drawn for, centred where the designer's scaled controls put it, then raised above
+            // the status bar picture pictureBox8.
+            this.progressBar_web.Location = new Point((int)(505 * this.CurrentAutoScaleDimensions.Width / 6F) - 50, (int)(483 * this.CurrentAutoScaleDimensions.Height / 12F) - 7);
             this.progressBar_web.BringToFront();
 
             //背景色集合
@@ -951,6 +952,7 @@ namespace aIE
         }
         private void TextBox_url_KeyPress(Object sender, KeyPressEventArgs e)
         {
+            MnewS = false;
             if (e.KeyChar == '\r')
             {
                 String uu = TextBox_url.Text.ToString().Trim();

@@ -280,7 +280,7 @@ namespace aIE
                         // The stored image is redrawn at the 214×133 size of the picture box. If
                         // the file is missing or unreadable, Image stays null and the tile reacts
                         // to hover like an empty one.
-                        Bitmap picture = new Bitmap(Image.FromFile(UrlFolder + "Pic\\" + picpath) as Image, _PictureBox2.Width, _PictureBox2.Height);
+                        Bitmap picture = new Bitmap(Image.FromFile(Path.Combine(Application.StartupPath, "Web", "Pic", picpath)) as Image, _PictureBox2.Width, _PictureBox2.Height);
                         _PictureBox2.BackgroundImage = picture as Image;
                         _PictureBox2.Image = Properties.Resources.kj_t;
                     }
@@ -825,7 +825,7 @@ namespace aIE
                     // GetThumbnailImage requires an abort callback, and ThumbnailCallback always
                     // returns false.
                     Image myThumbnail = src.GetThumbnailImage(214, 133, myCallBack, System.IntPtr.Zero);
-                    myThumbnail.Save(UrlFolder + "Pic\\" + picpath, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    myThumbnail.Save(Path.Combine(Application.StartupPath, "Web", "Pic", picpath), System.Drawing.Imaging.ImageFormat.Jpeg);
                     // An empty page title keeps the URL that _Button_Click set as the title.
                     if (!string.IsNullOrEmpty(_WebBrowser.DocumentTitle))
                     {
@@ -846,7 +846,7 @@ namespace aIE
                             PictureBox _PictureBox = (PictureBox)_Panel1.Controls[i];
                             if (_PictureBox.Name == "P_pic")
                             {
-                                Bitmap picture = new Bitmap(Image.FromFile(UrlFolder + "Pic\\" + picpath) as Image, _PictureBox.Width, _PictureBox.Height);
+                                Bitmap picture = new Bitmap(Image.FromFile(Path.Combine(Application.StartupPath, "Web", "Pic", picpath)) as Image, _PictureBox.Width, _PictureBox.Height);
                                 _PictureBox.BackgroundImage = picture as Image;
                                 _PictureBox.Image = Properties.Resources.kj_t;
                             }

@@ -267,6 +267,32 @@ public class StartPageTests : IDisposable
     }
 
     [Fact]
+    public void BlankPage_AnEditedTileShowsItsPictureNowAndAfterARestart()
+    {
+        string pic = Path.Combine(exe, "Web", "Pic", "www.homepage.example.jpg");
+        File.Delete(pic);
+        File.WriteAllText(Path.Combine(exe, "Web/AboutBlank.xml"), "<Lists><list num='0' name='' url='' picpath='' /></Lists>");
+        MainForm f = AppWindow.Open();
+        try
+        {
+            C_about_blank b = new C_about_blank(f);
+            Control u = b.Controls["U0"];
+            AppWindow.Call(b, "_PictureBox0_MouseClick", u.Controls["P_edit"], new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            ((TextBox)Field(b, "E_TextBox")).Text = "http://www.homepage.example/";
+            AppWindow.Call(b, "_Button_Click", null, EventArgs.Empty);
+            Assert.True(AppWindow.Pump(() => u.Controls["P_pic"].BackgroundImage != null, 15000));
+            Assert.True(File.Exists(pic));
+            using (C_about_blank again = new C_about_blank(f))
+                Assert.NotNull(again.Controls["U0"].Controls["P_pic"].BackgroundImage);
+            b.Dispose();
+        }
+        finally
+        {
+            f.Close();
+        }
+    }
+
+    [Fact]
     public void TabDraggedOffTheStripOpensInAWindowOfItsOwn()
     {
         string page = Path.Combine(dir, "own.html");

@@ -49,7 +49,7 @@ public class TabsTests : IDisposable
         // threads, whose loops would take this thread's X events.
         P(() => Boxes().Length >= 2, 1500);
         foreach (Form box in Boxes())
-            box.Invoke(new MethodInvoker(box.Dispose));
+            box.Invoke(new MethodInvoker(box.Close));
     }
 
     static Form[] Boxes() => Application.OpenForms.Cast<Form>().Where(b => b.GetType().Name == "MessageBoxForm").ToArray();
@@ -230,6 +230,7 @@ public class TabsTests : IDisposable
         AppWindow.Go(f, url);
         Assert.True(P(() => f.stat.Text == "Opening " + url, 5000), f.stat.Text);
         Menu(8, 0);
+        Assert.True(P(() => f.stat.Text == "", 3000), f.stat.Text);
         using (TcpClient client = server.AcceptTcpClient())
         {
             byte[] page = Encoding.UTF8.GetBytes("HTTP/1.0 200 OK\r\nContent-Type: text/html\r\n\r\n<title>慢</title>");
@@ -238,6 +239,28 @@ public class TabsTests : IDisposable
         server.Stop();
         P(() => false, 1500);
         Assert.Equal(url, Tab(0)._Label.Text);
+    }
+
+    [Fact]
+    public void ASlowPageFillsTheBarAsItComesAndAFinishedOneTheWholeFrame()
+    {
+        Open();
+        TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+        server.Start();
+        AppWindow.Go(f, "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/big.html");
+        Task<TcpClient> accept = server.AcceptTcpClientAsync();
+        Assert.True(P(() => accept.IsCompleted, 5000));
+        using (TcpClient client = accept.Result)
+        {
+            byte[] head = Encoding.UTF8.GetBytes("HTTP/1.0 200 OK\r\nContent-Type: text/html\r\nContent-Length: 40000\r\n\r\n<title>big</title>");
+            client.GetStream().Write(head, 0, head.Length);
+            client.GetStream().Write(new byte[20000 - 18], 0, 20000 - 18);
+            Assert.True(P(() => f.progressBar_web.Value > 0 && f.progressBar_web.Value < 98, 5000), f.progressBar_web.Value.ToString());
+            client.GetStream().Write(new byte[20000], 0, 20000);
+        }
+        server.Stop();
+        Assert.True(P(() => f.progressBar_web.Value == 98, 5000));
+        Assert.Equal(f.progressBar_web.Width - 1, f.progressBar_web._Panel.Right);
     }
 
     [Fact]
@@ -277,10 +300,13 @@ public class TabsTests : IDisposable
     [Fact]
     public void OpenPagesAreKeptInNCloseUntilClosedAndANormalExitEmptiesIt()
     {
+        // Pages left open by an exit that was not normal: the start page still gets them.
+        File.WriteAllText(dir + "/NClose.xml", "<Lists><List url='http://x.example/' title='X' Date='2026/1/2 3:04:05' /></Lists>");
         Open();
         string a = Page("a.html", "甲"), b = Page("b.html", "乙");
         Go(a, "甲");
         Assert.Equal(new[] { a }, Rows(f.notCloseList, "List", "url"));
+        Assert.Equal("http://x.example/<|>X<|>2026/1/2 3:04:05<|>2026/1/2<@>", f.getNotClose());
         W.createWebBrowser(b, true, true);
         Wait("甲", "乙");
         Assert.Equal(new[] { a, b }, Rows(f.notCloseList, "List", "url"));
@@ -288,6 +314,25 @@ public class TabsTests : IDisposable
         Assert.Equal(new[] { b }, Rows(f.notCloseList, "List", "url"));
         Call(f, "MainForm_FormClosing", f, new FormClosingEventArgs(CloseReason.UserClosing, false));
         Assert.Empty(Rows(f.notCloseList, "List", "url"));
+        // The address box loses its focus after that, and reads the active tab.
+        Call(f, "TextBox_url_LostFocus", f.TextBox_url, EventArgs.Empty);
+    }
+
+    [Fact]
+    public void TheProgramsOwnAddressChangesOpenNoDropDownTypingDoes()
+    {
+        Open();
+        string a = Page("a.html", "甲");
+        f._list = new ArrayList(new[] { new historyClass(a, "甲", "", "") });
+        f.TextBox_url.Focus();
+        Assert.True(P(() => f.TextBox_url.Focused, 3000), string.Join("|", Application.OpenForms.Cast<Form>().Select(o => o.GetType().Name + ":" + o.Text + ":" + o.Visible + ":" + o.Modal)));
+        W.createWebBrowser(a, true, false);
+        WaitAt(1, "甲");
+        P(() => f.C_list.Visible, 1500);
+        Assert.False(f.C_list.Visible);
+        Call(f, "TextBox_url_KeyPress", f.TextBox_url, new KeyPressEventArgs('f'));
+        f.TextBox_url.Text = "f";
+        Assert.True(P(() => f.C_list.Visible, 3000));
     }
 
     [Fact]

@@ -85,7 +85,7 @@ namespace Mono.WebKit
         public void Home() { Go("about:blank"); }
         public void Reload() { Reload(ReloadOption.None); }
         public void Reload(ReloadOption option) { if (index >= 0) Start(history[index]); }
-        public void Stop() { gen++; LetHostShowDocument(); }
+        public void Stop() { gen++; LetHostShowDocument(); SetStatus(""); }
         public void Go(int offset) { Go(offset, true); }
         public void Go(int offset, bool relative)
         {
@@ -114,12 +114,16 @@ namespace Mono.WebKit
                 if (LoadStarted != null) LoadStarted(this, e);
                 if (e.Cancel || g != gen) return;
                 SetStatus("Opening " + url);
+                if (ProgressChanged != null) ProgressChanged(this, new ProgressChangedEventArgs(0, 100));
                 if (url.StartsWith("about:", StringComparison.OrdinalIgnoreCase))
                     Finish(g, new Document(this, url, "", "utf-8"));
                 else
                     ThreadPool.QueueUserWorkItem(delegate
                     {
-                        Document d = Fetch(url);
+                        Document d = Fetch(url, delegate(long done, long length)
+                        {
+                            Post(ctx, delegate { if (g == gen && ProgressChanged != null) ProgressChanged(this, new ProgressChangedEventArgs((int)(done * 100 / length), 100)); });
+                        });
                         Post(ctx, delegate { Finish(g, d); });
                     });
             });
@@ -182,8 +186,9 @@ namespace Mono.WebKit
             return "http://" + url;
         }
 
-        // Reads the page; an address that cannot be read gives an empty document.
-        Document Fetch(string url)
+        // Reads the page; an address that cannot be read gives an empty document. While an http
+        // page comes in, progress tells the bytes read against the length the server gives.
+        Document Fetch(string url, Action<long, long> progress)
         {
             string html = "", charset = "utf-8";
             try
@@ -199,8 +204,19 @@ namespace Mono.WebKit
                         using (WebClient wc = new WebClient())
                         {
                             if (NoProxy(u.Host)) wc.Proxy = null;
-                            byte[] data = wc.DownloadData(u);
-                            html = Decode(data, wc.ResponseHeaders[HttpResponseHeader.ContentType], out charset);
+                            MemoryStream data = new MemoryStream();
+                            using (Stream st = wc.OpenRead(u))
+                            {
+                                long length;
+                                long.TryParse(wc.ResponseHeaders[HttpResponseHeader.ContentLength], out length);
+                                byte[] buffer = new byte[4096];
+                                for (int n; (n = st.Read(buffer, 0, buffer.Length)) > 0; )
+                                {
+                                    data.Write(buffer, 0, n);
+                                    if (length > 0) progress(data.Length, length);
+                                }
+                            }
+                            html = Decode(data.ToArray(), wc.ResponseHeaders[HttpResponseHeader.ContentType], out charset);
                         }
                 }
             }
