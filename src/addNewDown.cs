@@ -214,7 +214,8 @@ namespace aIE
         private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
         {
             // The last item is the delete-all entry: selecting it deletes the file and rebuilds
-            // the list. Binding selects the first row as it is added (Count 1), which is not a pick.
+            // the list. Binding selects the first row as it is added (Count 1), which is not a pick:
+            // it deletes nothing, but the delete-all entry alone is not left as the target folder.
             if (comboBox1.Items.Count > 1 && comboBox1.SelectedIndex == comboBox1.Items.Count - 1)
             {
                 File.Delete(saveDirXML);
@@ -223,6 +224,10 @@ namespace aIE
                 saveFileName("");
                 readSave();
                 // Clear the selection so the delete-all entry is not left as the target folder.
+                comboBox1.SelectedIndex = -1;
+            }
+            else if (comboBox1.Text == "删除所有信息")
+            {
                 comboBox1.SelectedIndex = -1;
             }
         }

@@ -44,6 +44,7 @@ public class DownloadsTests : IDisposable
         items.showForm = items.delFile = itmesOld.showForm = itmesOld.delFile = false;
         Directory.Delete(dir, true);
         if (Directory.Exists(info)) Directory.Delete(info, true);
+        if (Directory.Exists("删除所有信息")) Directory.Delete("删除所有信息", true);
     }
 
     // 5000 bytes of a file (slow* a second late), or a short text/plain answer for .txt.
@@ -138,6 +139,15 @@ public class DownloadsTests : IDisposable
         c.SelectedIndex = 1;
         Assert.Equal(new[] { "删除所有信息" }, Folders());
         Assert.Equal(-1, c.SelectedIndex);
+    }
+
+    // After 删除所有信息 the next dialog's only item is that entry: 下载 must not take it as the folder.
+    [Fact]
+    public void AfterDeleteAll_NextDialogDoesNotDownloadIntoTheEntry()
+    {
+        ((ComboBox)F(Dialog(""), "comboBox1")).SelectedIndex = 1;
+        AppWindow.Call(Dialog(url + "a.bin"), "downFile_Click", null, EventArgs.Empty);
+        Assert.False(Directory.Exists("删除所有信息"));
     }
 
     [Fact]
