@@ -166,6 +166,27 @@ public class ToolsTests : IDisposable
         return port;
     }
 
+    // A click away from the pop-up (its Deactivate) closes it; pictureBox9 again shows just one.
+    [Fact]
+    public void PictureBox9_PopUpGoesOnDeactivate_NextClickShowsOne()
+    {
+        MainForm form = new MainForm();
+        try
+        {
+            AppWindow.Call(form, "pictureBox9_Click", form.pictureBox9, EventArgs.Empty);
+            tools t = Application.OpenForms.OfType<tools>().Last();
+            AppWindow.Call(t, "OnDeactivate", EventArgs.Empty);
+            Assert.False(t.Visible);
+            AppWindow.Call(form, "pictureBox9_Click", form.pictureBox9, EventArgs.Empty);
+            Assert.Single(Application.OpenForms.OfType<tools>().Where(o => o.Visible));
+        }
+        finally
+        {
+            foreach (tools o in Application.OpenForms.OfType<tools>().ToArray()) o.Dispose();
+            form.Dispose();
+        }
+    }
+
     // pictureBox9 opens the pop-up; the web-site stand-in answers the tool pages (test.sh's proxy).
     [Fact]
     public void ToolClicks_ShowThePageInThePopUp_MapOpensAMainTab()
