@@ -831,6 +831,7 @@ public class MyQ : System.Windows.Forms.Panel{
 					string localip2 = System.Net.Dns.Resolve(System.Environment.MachineName).AddressList[0].ToString();
 					string localip = localip2.Substring(0, localip2.LastIndexOf('.') + 1) + "255";
 					UdpClient ucSend = new UdpClient();
+					ucSend.EnableBroadcast = true;
 					IPEndPoint iep2 = new IPEndPoint(IPAddress.Parse(localip), 7990);
 					string sendname = System.Net.Dns.GetHostName();
 				if(UserNameList != null)
