@@ -64,7 +64,7 @@ namespace aIE {
         private Image _image;
         public Image Image {
             get { return _image; }
-            set { if (this.InvokeRequired) { if (this.IsHandleCreated) this.BeginInvoke(new MethodInvoker(() => Image = value)); return; } pictureBox1.Image = value; }
+            set { if (this.InvokeRequired) { if (this.IsHandleCreated) this.BeginInvoke(new MethodInvoker(() => Image = value)); return; } _image = value; pictureBox1.Image = value; }
         }
         private Color _bgColor;
         public Color BgColor {
@@ -243,7 +243,8 @@ namespace aIE {
                 doc.XmlResolver = null;
                 doc.Load(filename);
                 XmlNodeList nl = doc.SelectSingleNode("downLoadFile").ChildNodes;
-                foreach (XmlNode xn in nl) {
+                // A copy: removing from the live list ends the loop at the first match.
+                foreach (XmlNode xn in nl.Cast<XmlNode>().ToList()) {
                     XmlElement xe = (XmlElement)xn;
                     if (xe.GetAttribute("name") == name) {
                         xe.ParentNode.RemoveChild(xe);
@@ -279,7 +280,7 @@ namespace aIE {
                     no n = new no(this);
                     n.ShowDialog();
                 }
-            } catch { }
+            } catch (Exception ex) { MessageBox.Show("删除失败：" + ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning); }
         }
 
         protected override void Dispose(bool disposing) {
@@ -510,7 +511,7 @@ namespace aIE {
                 }
                 // Close ends the modal loop: after Hide alone Mono leaves the other windows disabled.
                 this.Close(); this.Dispose();
-            } catch { }
+            } catch (Exception ex) { MessageBox.Show("删除失败：" + ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning); this.Close(); }
         }
     }    
     public class setTing {
@@ -602,7 +603,8 @@ namespace aIE {
             doc.XmlResolver = null;
             doc.Load(filename);
             XmlNodeList nl = doc.SelectSingleNode("tools").ChildNodes;
-            foreach (XmlNode xn in nl) {
+            // A copy: removing from the live list ends the loop at the first match.
+            foreach (XmlNode xn in nl.Cast<XmlNode>().ToList()) {
                 XmlElement xe = (XmlElement)xn;
                 if (xe.GetAttribute("name") == name && xe.GetAttribute("link") == link && xe.GetAttribute("jianji") == jianji) {
                     xe.ParentNode.RemoveChild(xe);
@@ -621,16 +623,17 @@ namespace aIE {
             XmlTextReader r = new XmlTextReader(filename);
             r.XmlResolver = null;
 
-            while (r.Read()) {
-                if (r.NodeType == XmlNodeType.Element && r.LocalName == "items") {
-                    string name = r.GetAttribute("name");
-                    string link = r.GetAttribute("link");
-                    string picUrl = r.GetAttribute("picUrl");
-                    string jianji = r.GetAttribute("jianji");
-                    list.Add(name + "|" + link + "|" + picUrl + "|" + jianji);
+            try {
+                while (r.Read()) {
+                    if (r.NodeType == XmlNodeType.Element && r.LocalName == "items") {
+                        string name = r.GetAttribute("name");
+                        string link = r.GetAttribute("link");
+                        string picUrl = r.GetAttribute("picUrl");
+                        string jianji = r.GetAttribute("jianji");
+                        list.Add(name + "|" + link + "|" + picUrl + "|" + jianji);
+                    }
                 }
-            }
-            r.Close();
+            } finally { r.Close(); }
             return list;
         }
 

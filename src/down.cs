@@ -226,8 +226,13 @@ namespace aIE
                         if (File.Exists(dirs + fileName))
                         {
                             System.Drawing.Image.GetThumbnailImageAbort callb = new System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback);
-                            // Takes the file's first icon and scales it to 16x16.
-                            app.Image = Fun.ExtractIcon(dirs + fileName, 0).ToBitmap().GetThumbnailImage(16, 16, callb, System.IntPtr.Zero);
+                            // Takes the file's first icon and scales it to 16x16; the icon and its full-size
+                            // bitmap are released once the thumbnail is made.
+                            using (Icon ico = Fun.ExtractIcon(dirs + fileName, 0))
+                            using (Bitmap bmp = ico.ToBitmap())
+                            {
+                                app.Image = bmp.GetThumbnailImage(16, 16, callb, System.IntPtr.Zero);
+                            }
                         }
                         else
                         {

@@ -95,6 +95,7 @@ namespace aIE {
 		public System.Drawing.Image Image {
 			set {
 				//设置不同字符所有显示的图标.
+				_image = value;
 				filePic.Image = value;
 				
 			}
@@ -211,12 +212,13 @@ namespace aIE {
 					Panel parentP = (Panel) this.Parent;
 					
 					this.Hide();					
+					// Disposed before the restack, as in the dialog, so its place closes up.
+					this.Dispose();
 					write.delXmlItmes(listXml, this.FileName);					
 					for(int i=0;i<parentP.Controls.Count;i++) {
 						((itmesOld) parentP.Controls[i]).Top = ((itmesOld) parentP.Controls[i]).Height*i-parentP.VerticalScroll.Value;												
 					}
-					this.Dispose();
-				}catch{}												
+				}catch(Exception ex){ MessageBox.Show("删除失败：" + ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning); }												
 			}
 			else {
 				yes y = new aIE.yes(this);
@@ -535,7 +537,7 @@ namespace aIE {
 				}
 				// Close ends the modal loop: after Hide alone Mono leaves the other windows disabled.
 				this.Close(); this.Dispose();
-			}catch{}
+			}catch(Exception ex){ MessageBox.Show("删除失败：" + ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning); this.Close(); }
 		}		 
 	}  
 }

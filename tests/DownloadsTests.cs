@@ -315,4 +315,22 @@ public class DownloadsTests : IDisposable
         writeInfo.inserSave(save, "D:\\x");
         Assert.Equal(new[] { "删除所有信息", "D:\\y", "D:\\x" }, Folders());
     }
+
+    // "删除任务及文件" and "不再提示" ticked in an earlier dialog: the next row goes without asking,
+    // and the file it downloaded goes with it.
+    [Fact]
+    public void DeleteRow_NotAskingAgain_DeletesItsFile()
+    {
+        Directory.CreateDirectory(info);
+        string k = Path.Combine(dir, "k.bin");
+        File.WriteAllBytes(k, new byte[10]);
+        writeInfo.writeFileXML(list, "k.bin", dir + "\\");
+        Panel p = new Panel();
+        p.Controls.Add(new items { OpenFile = k, FileName = "k.bin" });
+        items.showForm = items.delFile = true;
+        AppWindow.Call(p.Controls[0], "del_Click", null, EventArgs.Empty);
+        Assert.False(File.Exists(k));
+        Assert.Empty(p.Controls);
+        Assert.Empty(Entries(list));
+    }
 }
