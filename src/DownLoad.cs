@@ -25,7 +25,9 @@ namespace aIE
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Url);
                 response = request.GetResponse();
                 maxLength = response.ContentLength;
-                itme.MaxLength = Convert.ToInt32(maxLength);
+                // The row counts in int: a length over 2 GB is capped, and an unknown one (-1)
+                // follows the bytes as they arrive.
+                itme.MaxLength = Convert.ToInt32(Math.Min(maxLength, int.MaxValue));
 
                 // Text responses are never written to disk and return 0.
                 if (!response.ContentType.ToLower().StartsWith("text/"))
@@ -33,11 +35,13 @@ namespace aIE
                     SaveBinaryFile(response, FileName);
                     result = response.ContentLength;
                 }
+                response.Close();
             }
             catch (Exception ex)
             {
                 result = 0;
                 string s = ex.ToString();
+                itme.fileInfo = "文件下载失败，请重试！";
             }
 
             return result;
@@ -46,12 +50,13 @@ namespace aIE
         private void SaveBinaryFile(WebResponse response, string FileName)
         {
             byte[] buffer = new byte[1024];
+            Stream outStream = null, inStream = null;
 
             try
             {
-                Stream outStream = System.IO.File.Create(FileName);
+                outStream = System.IO.File.Create(FileName);
 
-                Stream inStream = response.GetResponseStream();
+                inStream = response.GetResponseStream();
                 int l;
                 do
                 {
@@ -59,15 +64,17 @@ namespace aIE
                     if (l > 0)
                     {
                         outStream.Write(buffer, 0, l);
-                        itme.Values = Convert.ToInt32(outStream.Length);
+                        if (maxLength < 0) itme.MaxLength = Convert.ToInt32(Math.Min(outStream.Length, int.MaxValue));
+                        itme.Values = Convert.ToInt32(Math.Min(outStream.Length, int.MaxValue));
                     }
                 } while (l > 0 && normal == true);
 
 
-                itme.LoadOver = true;
+                // A cancelled download (normal false) is not marked complete.
+                itme.LoadOver = normal;
 
                 // FileName, not _dn's fields: those already hold a later download's path and name.
-                if (System.IO.File.Exists(FileName))
+                if (System.IO.File.Exists(FileName) && normal)
                 {
                     System.Drawing.Image.GetThumbnailImageAbort callb = new
 System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback);
@@ -97,6 +104,8 @@ System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback);
             {
 
                 itme.fileInfo = "文件下载失败，请重试！";
+                if (outStream != null) outStream.Close();
+                if (inStream != null) inStream.Close();
 
                 if (System.IO.File.Exists(FileName) && !normal)
                 {
@@ -120,9 +129,9 @@ System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback);
 
 
         /// <summary>
-        /// Static, so every download shares this one value.
+        /// This download's length from the response, -1 when the server sends none.
         /// </summary>
-        public static long maxLength;
+        public long maxLength;
 
         private items itme;
         public items _items
@@ -188,12 +197,12 @@ System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback);
                 System.Random rm = new Random();
                 _dn = (down)_down;
                 string oldName = _dn.SaveFileName;
-                // Keeps only the text before the first dot and between the first and second dots,
-                // so the name needs at least one dot. Example: "report.pdf" at 14:05 with random
-                // 37 becomes "report140537.pdf"; the time format follows the current culture.
-                _dn.SaveFileName = _dn.SaveFileName.Split('.')[0].ToString() +
+                // The time and a random number go before the last extension, if any. Example:
+                // "report.pdf" at 14:05 with random 37 becomes "report140537.pdf", "a.tar.gz"
+                // becomes "a.tar140537.gz"; the time format follows the current culture.
+                _dn.SaveFileName = Path.GetFileNameWithoutExtension(_dn.SaveFileName) +
                     System.DateTime.Now.ToShortTimeString().Replace(":", "") + rm.Next(1, 1000) +
-                    "." + _dn.SaveFileName.Split('.')[1].ToString();
+                    Path.GetExtension(_dn.SaveFileName);
                 
                 // The new path is made by replacing the old name's text inside the old path.
                 _dn.SaveFilePath = _dn.SaveFilePath.Replace(oldName, _dn.SaveFileName);

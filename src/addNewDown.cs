@@ -45,13 +45,13 @@ namespace aIE
             InitializeComponent();
             _mf = mf;
             _url = url;
-            if (_mf._down == null)
+            if (_mf._down == null && dw == null)
             {
                 _mf._down = new down(_mf);
                 _mf._down.Show();
             }
             // The window passed in by the caller replaces whatever _mf._down held.
-            _mf._down = dw;
+            if (dw != null) _mf._down = dw;
         }
 
         private void addNewDown_Load(object sender, EventArgs e)
@@ -75,17 +75,26 @@ namespace aIE
                 // The target folder is created up front so the download has somewhere to write.
                 if (!Directory.Exists(comboBox1.Text))
                 {
-                    Directory.CreateDirectory(comboBox1.Text);
+                    try
+                    {
+                        Directory.CreateDirectory(comboBox1.Text);
+                    }
+                    catch
+                    {
+                        infoLab.Text = "你输入的目录不正确，请重新输入！";
+                        comboBox1.Focus();
+                        return;
+                    }
                 }
                 if (_mf._down == null)
                 {
                     _mf._down = new down();
                     _mf._down.Show();
                 }
-                // Append a separator and collapse doubled ones, e.g. "D:\Files" gives "D:\Files\"
-                // and "D:\" gives "D:\".
+                // Append a separator and collapse doubled ones after a network share's leading pair,
+                // e.g. "D:\Files" gives "D:\Files\", "D:\" gives "D:\" and "\\pc\s" gives "\\pc\s\".
                 string dir = comboBox1.Text + "\\";
-                dir = dir.Replace("\\\\", "\\");
+                dir = dir.Substring(0, 2) + dir.Substring(2).Replace("\\\\", "\\");
                 dir = dir.Replace(":\\\\", ":\\");
                 _mf._down.SaveFileDir = dir;
                 _mf._down.SaveFilePath = _mf._down.SaveFileDir + NameTxt.Text;
@@ -272,7 +281,7 @@ namespace aIE
             {
                 // Only http and https addresses are taken from the clipboard, although ftp is
                 // accepted when typed.
-                Regex r = new Regex(@"http(s)?://([\w-]+\.)+[\w-]+(/[\w-]/?%&=]*)?/[^\\]*", RegexOptions.IgnoreCase);
+                Regex r = new Regex(@"http(s)?://([\w-]+\.)+[\w-]+(/[\w-]/?%&=]*)?/[^\\\s]*", RegexOptions.IgnoreCase);
                 string myUrl = Clipboard.GetText();
                 MatchCollection mc = r.Matches(myUrl);
                 if (mc.Count > 0)

@@ -274,6 +274,93 @@ public class DownloadsTests : IDisposable
         Assert.Equal(address, ((TextBox)F(Dialog(""), "urlText")).Text);
     }
 
+    [Fact]
+    public void FolderBoxNamesAFile_SaysSo_DownloadsNothing()
+    {
+        string file = Path.Combine(dir, "f");
+        File.WriteAllText(file, "");
+        addNewDown a = Dialog(url + "a.bin");
+        ((ComboBox)F(a, "comboBox1")).Text = file;
+        AppWindow.Call(a, "downFile_Click", null, EventArgs.Empty);
+        Assert.Equal("你输入的目录不正确，请重新输入！", ((Label)F(a, "infoLab")).Text);
+        Assert.True(a.Visible);
+        Assert.False(File.Exists(list));
+    }
+
+    // A name seen before gets the time and a number before its last extension, dot or no dot.
+    [Fact]
+    public void SameName_NoDotOrSeveralDots_RenamedBeforeTheLastExtension()
+    {
+        foreach (string n in new[] { "nodot", "a.tar.gz" })
+        {
+            Download(url + n);
+            Assert.True(AppWindow.Pump(() => Entries(list).Contains(n + "|true"), 10000));
+            Download(url + n);
+        }
+        Assert.True(AppWindow.Pump(() => Entries(list).Count(e => e.EndsWith("|true")) == 4, 10000));
+        string[] files = Directory.GetFiles(dir).Select(Path.GetFileName).ToArray();
+        Assert.Contains(files, n => n.StartsWith("nodot") && n != "nodot");
+        Assert.Contains(files, n => n.StartsWith("a.tar") && n.EndsWith(".gz") && n != "a.tar.gz");
+    }
+
+    // Text answers are not saved; their connections must still go back for the next download.
+    [Fact]
+    public void AfterTextAnswers_ABinaryDownloadStillCompletes()
+    {
+        for (int i = 0; i < 4; i++) Download(url + i + ".txt");
+        Download(url + "a.bin");
+        Assert.True(AppWindow.Pump(() => Entries(list).Contains("a.bin|true"), 10000));
+    }
+
+    [Fact]
+    public void UnreachableAddress_RowSaysTheDownloadFailed()
+    {
+        TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        Download("http://127.0.0.1:" + port + "/a.bin");
+        Assert.True(AppWindow.Pump(() => ((Label)F(f._down.panel1.Controls[0], "label1")).Text == "文件下载失败，请重试！", 5000));
+        Assert.Equal(new[] { "a.bin|false" }, Entries(list));
+    }
+
+    [Fact]
+    public void Cancelled_NotMarkedComplete_PartialFileGone()
+    {
+        Download(url + "slow.bin");
+        items row = (items)f._down.panel1.Controls[0];
+        downLoad dl = (downLoad)F(row, "dl");
+        dl.normal = false;
+        // normal turns true again once the partial file is deleted.
+        Assert.True(AppWindow.Pump(() => dl.normal, 5000));
+        Assert.False(File.Exists(Path.Combine(dir, "slow.bin")));
+        Assert.False(row.LoadOver);
+        Assert.Equal(new[] { "slow.bin|false" }, Entries(list));
+    }
+
+    // A server that sends no length: the row shows the bytes as the whole, not -1.
+    [Fact]
+    public void NoContentLength_RowShowsAllOfWhatCame()
+    {
+        TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        new Thread(() => {
+            using (TcpClient c = l.AcceptTcpClient())
+            {
+                NetworkStream n = c.GetStream();
+                n.Read(new byte[4096], 0, 4096);
+                byte[] h = System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Type: application/octet-stream\r\n\r\n");
+                n.Write(h, 0, h.Length);
+                n.Write(new byte[5000], 0, 5000);
+            }
+            l.Stop();
+        }) { IsBackground = true }.Start();
+        Download("http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/n.bin");
+        Assert.True(AppWindow.Pump(() => Entries(list).Contains("n.bin|true"), 10000));
+        Assert.True(AppWindow.Pump(() => ((Label)F(f._down.panel1.Controls[0], "downShu")).Text.EndsWith("4KB/4KB"), 3000));
+        Assert.StartsWith("100%", ((Label)F(f._down.panel1.Controls[0], "downShu")).Text);
+    }
+
     [Theory]
     [InlineData(1023, "0KB")]
     [InlineData(1572864, "1MB")]
