@@ -63,7 +63,7 @@ namespace aIE
 		private void C_Panel_SizeChanged(object sender, System.EventArgs e)
 		{
 			 _Label.Width = this.Width - 25;
- 			_PictureBox_Close.Left = this.Width - 16;
+ 			_PictureBox_Close.Left = this.Width - 18;
 		}
 
 		/// <summary>

@@ -144,7 +144,8 @@ namespace aIE
                 Now_num = 0;
                 draw(true, addAtlast);
             }
-            draw(Focus, addAtlast);
+            else
+                draw(Focus, addAtlast);
         }
         //今天决定画图
         public void draw(Boolean Focus, Boolean addAtlast)
@@ -1142,6 +1143,10 @@ namespace aIE
                 C_ArrayList_Url.Add(nowUrl);
                 Now_num = 0;
                 chage_nowIndexWeb();
+                // 关掉的标签头也释放掉，只留下 _CC
+                for (int i = C_MainForm.web_list.Controls.Count - 1; i >= 0; i--)
+                    if (C_MainForm.web_list.Controls[i] != _CC)
+                        C_MainForm.web_list.Controls[i].Dispose();
                 C_MainForm.web_list.Controls.Clear();
                 _CC.Left = 0;
                 _CC.Name = "CC_P0";
@@ -1318,7 +1323,7 @@ namespace aIE
                 return;
             }
 
-            if (new_url != "" || new_url != "about:blank")
+            if (new_url != "" && new_url != "about:blank")
             {
                 // A flag value of 4 with IE 7, or 2, opens nothing. Values 134 and 65670 open an
                 // unfocused tab. Any other value follows the newAndFocus setting.
@@ -1437,14 +1442,16 @@ namespace aIE
         {
             bool Value = true;
             byte[] buffer = new byte[1024];
+            Stream outStream = null;
+            Stream inStream = null;
             try
             {
                 // An existing file is replaced. Data is copied in 1 KB blocks until Read returns
                 // 0, and any failure returns false.
                 if (System.IO.File.Exists(FileName))
                     System.IO.File.Delete(FileName);
-                Stream outStream = System.IO.File.Create(FileName);
-                Stream inStream = response.GetResponseStream();
+                outStream = System.IO.File.Create(FileName);
+                inStream = response.GetResponseStream();
 
                 int l;
                 do
@@ -1461,6 +1468,11 @@ namespace aIE
             catch
             {
                 Value = false;
+                // 读到一半出错时也关上两个流，文件不再被占着
+                if (outStream != null)
+                    outStream.Close();
+                if (inStream != null)
+                    inStream.Close();
             }
             return Value;
         }

@@ -78,6 +78,12 @@ namespace aIE
                 foreach (System.Text.RegularExpressions.Match ma in mc)
                 {
                     var temp = ma.Value;
+                    // 不是 \uXXXX 的字母、数字原样留下
+                    if (!ma.Groups[2].Success)
+                    {
+                        sb.Append(temp);
+                        continue;
+                    }
                     var t1 = temp.Substring(2);
                     var b = new byte[2];
                     var n = Convert.ToInt32(t1.Substring(0, 2), 16);

@@ -231,6 +231,8 @@ namespace aIE
             // If the Internet Explorer key or its Version value is absent, this throws during
             // Load.
             IE_Version = cc.GetValue("Version").ToString();
+            cc.Close();
+            bb.Close();
 
            
 
@@ -896,7 +898,7 @@ namespace aIE
                 base.WndProc(ref m);
                 // lParam carries screen coordinates, X in the low word and Y in the high word.
                 // They are compared against Left/Top, which are screen coordinates too.
-                vPoint = new Point((int)m.LParam & 0xFFFF, (int)m.LParam >> 16 & 0xFFFF);
+                vPoint = new Point((int)m.LParam.ToInt64() & 0xFFFF, (int)m.LParam.ToInt64() >> 16 & 0xFFFF);
                 switch (m.Msg)
                 {
                     case WM_NCHITTEST:

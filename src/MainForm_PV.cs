@@ -308,15 +308,15 @@ namespace aIE
 					{
 						_ArrayList_www.Add(_historyClass);
 					}
-					if (_string_url.IndexOf(s) == 0)
+					else if (_string_url.IndexOf(s) == 0)
 					{
 						_ArrayList_domain.Add(_historyClass);
 					}
-					if (_string_url.IndexOf("www." + s) == 0)
+					else if (_string_url.IndexOf("www." + s) == 0)
 					{
 						_ArrayList.Add(_historyClass);
 					}
-					if (_string_url.IndexOf(s) >= 0)
+					else if (_string_url.IndexOf(s) >= 0)
 					{
 						_ArrayList2.Add(_historyClass);
 					}
@@ -382,6 +382,8 @@ namespace aIE
 					PictureBox _PictureBox = (PictureBox)_label.Controls[0];
 					Label _label_url = (Label)_label.Controls[1];
 					Label _label_date = (Label)_label.Controls[2];
+					if (_PictureBox.Image != null)
+						_PictureBox.Image.Dispose();
 					if (File.Exists(Application.StartupPath.ToString() + "\\IcoCache\\" + _Json.Domain + ".ico"))
 					{
 						try
@@ -825,7 +827,8 @@ namespace aIE
 
 		public Bitmap getImage(string _FilePath, int x, int y, int width, int height)
 		{
-			return getImage(new Bitmap(_FilePath), x, y, width, height);
+			using (Bitmap _Bitmap = new Bitmap(_FilePath))
+				return getImage(_Bitmap, x, y, width, height);
 		}
 		
 		public Bitmap getImage(Bitmap _Bitmap, int x, int y, int width, int height)

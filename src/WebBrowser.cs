@@ -40,7 +40,7 @@ namespace aIE
             Iwb2 = (IWebBrowser2)nativeActiveXObject;
             // Silent must be set on the native object before the base class attaches its own
             // interfaces.
-            Iwb2.Silent = false;
+            Iwb2.Silent = true;
             base.AttachInterfaces(nativeActiveXObject);
         }
 

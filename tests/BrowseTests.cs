@@ -38,4 +38,12 @@ public class BrowseTests
             form.Close();
         }
     }
+
+    [Fact]
+    public void UnicodeToGBKeepsPlainLettersAndDigitsBesideEscapes()
+    {
+        var convert = new Int_10_to_16_And_16_0();
+        Assert.Equal("abc12", convert.UnicodeToGB("abc12"));
+        Assert.Equal("中abc文7", convert.UnicodeToGB(Int_10_to_16_And_16_0.GBToUnicode("中") + "abc" + Int_10_to_16_And_16_0.GBToUnicode("文") + "7"));
+    }
 }

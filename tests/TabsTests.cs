@@ -457,15 +457,24 @@ public class TabsTests : IDisposable
         Func<string[]> rows = () => f.C_list.Controls.Cast<Control>().Select(r => r.Controls[1].Text).ToArray();
         f._list = new ArrayList(new[] { "http://xab.com/", "http://www.ab.com/", "http://ab.com/", "ab.example/" }.Select(u => new historyClass(u, "t", "d", "d")).ToArray());
         Call(f, "findUrl", "AB");
-        Assert.Equal(new[] { "ab.example/", "ab.example/", "http://ab.com/", "http://www.ab.com/",
-            "ab.example/", "http://ab.com/", "http://www.ab.com/", "http://xab.com/" }, rows());
+        Assert.Equal(new[] { "ab.example/", "http://ab.com/", "http://www.ab.com/", "http://xab.com/" }, rows());
         Call(f, "findUrl", "xab");
-        Assert.Equal(new[] { "http://xab.com/", "http://xab.com/" }, rows());
+        Assert.Equal(new[] { "http://xab.com/" }, rows());
         f._list = new ArrayList(Enumerable.Range(0, 12).Select(i => new historyClass("http://ab" + i + ".com/", "t", "d", "d")).ToArray());
         Call(f, "findUrl", "ab");
-        Assert.Equal(18, rows().Length);
+        Assert.Equal(12, rows().Length);
         Call(f, "findUrl", "ab1");
-        Assert.Equal(new[] { "http://ab11.com/", "http://ab10.com/", "http://ab1.com/", "http://ab11.com/", "http://ab10.com/", "http://ab1.com/" }, rows());
+        Assert.Equal(new[] { "http://ab11.com/", "http://ab10.com/", "http://ab1.com/" }, rows());
+    }
+
+    [Fact]
+    public void AFirstTabOpenedWithoutFocusGetsOneStripEntry()
+    {
+        Bare();
+        f.CC_WebBrowser = new C_WebBrowser(f);
+        W.createWebBrowser(Page("a.html", "甲"), false, true);
+        Assert.Equal(new[] { "CC_P0" }, Names());
+        Assert.Equal(0, W.Now_num);
     }
 
     [Fact]
