@@ -121,9 +121,9 @@ namespace aIE
             // Needs at least 4000 characters after the marker, otherwise Substring throws.
             string detail = str1.Substring(str1.IndexOf(tempString) + tempString.Length, 4000);
             detail = System.Text.RegularExpressions.Regex.Replace(detail, "<[^>]*>", "").Replace("　", "").Replace("	", "") + "...";
-            // The stripped text must hold at least 50 characters; the "..." appended above is only
+            // At most 50 characters of the stripped text are kept; the "..." appended above is only
             // kept when the text is shorter than that.
-            detail = detail.Substring(0, 50);
+            detail = detail.Substring(0, Math.Min(50, detail.Length));
 
             System.Windows.Forms.PictureBox panel1 = new PictureBox();
             panel1.Width = 265;

@@ -29,8 +29,8 @@ namespace aIE
                 //读入文件
                 bindEmailInfoStr = System.IO.File.ReadAllText(userinfo, System.Text.Encoding.ASCII); 
 
-                // One or two fields mean only the account is given, and fixed server settings are
-                // used. Four or more mean account|password|server|port. Exactly three sets
+                // One or two fields mean only the account is given, and the server settings of the
+                // application settings are used. Four or more mean account|password|server|port. Exactly three sets
                 // nothing, yet polling still starts. An empty file splits into one empty field.
                 bindEmailInfoCount = bindEmailInfoStr.Split('|').Length;//==1 //==3 //==4
 
@@ -40,8 +40,8 @@ namespace aIE
                     //Email : 1 字段  邮箱账户
                     userName = "admin";
                     user = bindEmailInfoStr.Split('|')[0].ToString();
-                    pwd = "POP3_PASSWORD";
-                    pop3 = "203.0.113.10";
+                    pwd = Properties.Settings.Default.bindEmailPwd;
+                    pop3 = Properties.Settings.Default.bindEmailPop3;
                     port = 110;
                 }
                 //从本地文件获得配置信息

@@ -239,6 +239,7 @@ public class MyQ : System.Windows.Forms.Panel{
 				//========================
 				Thread T = new Thread(new ThreadStart(StartReceive));
 				T.IsBackground = true;
+				T.SetApartmentState(ApartmentState.STA);//接收文件时要显示对话框
 				T.Start();
 			}
 			private void _C_Click(object sender, System.EventArgs e) {
@@ -499,6 +500,7 @@ public class MyQ : System.Windows.Forms.Panel{
 			//2.2 向服务器发送文件
 			IPEndPoint send = new IPEndPoint(IPAddress.Parse(S._Label_ip.Text.ToString().Trim()), 7992);
 			Socket clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+			try {
 			clientSocket.Connect(send);
 			IPEndPoint IPSend = (IPEndPoint) clientSocket.RemoteEndPoint;
 			//发送信息给服务器包含（1.文件名称2.包大小 3包个数 4。最后一个包大小）
@@ -517,6 +519,7 @@ public class MyQ : System.Windows.Forms.Panel{
 				fileStream.Read(buffer, 0, buffer.Length);
 				TransferFiles.SendVarData(clientSocket, buffer);
 			}
+			} catch {}//对方不在线或拒绝连接
 			clientSocket.Close();
 			fileStream.Close();
 		}
@@ -543,7 +546,8 @@ public class MyQ : System.Windows.Forms.Panel{
 			}
 			private delegate void CrossThreadOperationControl();
 			public void displayList2() {
-				LB_Panel2.Controls.Clear();
+				CrossThreadOperationControl clearUser = delegate { LB_Panel2.Controls.Clear(); };
+				LB_Panel2.Invoke(clearUser);
 				int i = 0;
 				foreach (DictionaryEntry de in Users_table) {
 					DictionaryEntry entry = de;
@@ -680,7 +684,7 @@ public class MyQ : System.Windows.Forms.Panel{
 				try {
 					//IP地址，端口
 					Listener = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-					IPEndPoint IEP = new IPEndPoint(Dns.GetHostEntry(Dns.GetHostName()).AddressList[0], 7991);
+					IPEndPoint IEP = new IPEndPoint(Dns.Resolve(System.Environment.MachineName).AddressList[0], 7991);
 					Listener.Bind(IEP);
 					//监听端口
 					Listener.Listen(1024);
@@ -848,7 +852,7 @@ public class MyQ : System.Windows.Forms.Panel{
 				}
 				}
 
-					string sendmsg = "USER#" + sendname+"["+sex+"]"+":" + System.Net.Dns.GetHostEntry(System.Net.Dns.GetHostName()).AddressList[0].ToString();
+					string sendmsg = "USER#" + sendname+"["+sex+"]"+":" + System.Net.Dns.Resolve(System.Environment.MachineName).AddressList[0].ToString();
 					byte[] data = Encoding.Default.GetBytes(sendmsg);
 					ucSend.Send(data, data.Length, iep2);
 					}catch{}
@@ -861,7 +865,7 @@ public class MyQ : System.Windows.Forms.Panel{
 			private void checkeUserIdOnLine() {
 				while (true) {
 					try {
-					foreach (DictionaryEntry de in Users_table) {
+					foreach (DictionaryEntry de in new Hashtable(Users_table)) {
 							try {
 							string KKK = System.Net.Dns.Resolve(System.Environment.MachineName).AddressList[0].ToString();
 							Socket Msocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);

@@ -72,12 +72,14 @@ namespace aIE
                     string testString3 = Text;
                     // Line i is drawn at y = line height * i + i * LineDistance.
                     e.Graphics.DrawString(testString3, MyFont, MyBrush, xPoint, Convert.ToInt16(SourSize.Height * i) + i * LineDistance, format);
+                    MyBrush.Dispose(); format.Dispose();
                     return;
                 }
                 string DrawString = Text.Substring(0, LastWidthPos);
                 Text = Text.Substring(LastWidthPos);
                 e.Graphics.DrawString(DrawString, MyFont, MyBrush, xPoint, Convert.ToInt16(SourSize.Height * i) + i * LineDistance, format);
             }
+            MyBrush.Dispose(); format.Dispose();
 
         }
     }

@@ -16,10 +16,10 @@ namespace aIE.Tests
 {
     static class Responder
     {
-        // 127.0.0.1 上的测试应答端：每个连接交给 handle，返回端口
-        public static int Listen(Action<TcpClient> handle)
+        // 127.0.0.1 上的测试应答端：每个连接交给 handle，返回端口 (0 为任选)
+        public static int Listen(Action<TcpClient> handle, int port = 0)
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            TcpListener listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             new Thread(() =>
             {
@@ -38,10 +38,12 @@ namespace aIE.Tests
         public List<string> Log = new List<string>();
         public int Port;
 
-        public Pop3Responder(params string[] mails)
+        public Pop3Responder(params string[] mails) : this(0, mails) { }
+
+        public Pop3Responder(int port, params string[] mails)
         {
             Mails = mails;
-            Port = Responder.Listen(Serve);
+            Port = Responder.Listen(Serve, port);
         }
 
         public string[] Commands() { lock (Log) return Log.ToArray(); }
@@ -138,6 +140,20 @@ namespace aIE.Tests
             Assert.True(AppWindow.Pump(() => pop.Commands().Length == 2, 10000));
             Thread.Sleep(500);
             Assert.Equal(new[] { "USER alice", "PASS bad" }, pop.Commands());
+        }
+
+        // 只有账户一栏：服务器和密码取自应用程序设置 (这里指向本机)，以 admin 登录 110 端口
+        [Fact]
+        public void BoundAccountOnly_LogsInWithTheServerAndPasswordOfTheSettings()
+        {
+            System.Configuration.SettingsBase settings = (System.Configuration.SettingsBase)typeof(POP3).Assembly
+                .GetType("aIE.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["bindEmailPop3"] = "127.0.0.1";
+            settings["bindEmailPwd"] = "pw";
+            Pop3Responder pop = new Pop3Responder(110, Mail("a@b", "alice@example.test", "s"));
+            Bind("alice@example.test");
+            Assert.True(AppWindow.Pump(() => Array.IndexOf(pop.Commands(), "QUIT") >= 0, 10000));
+            Assert.Equal(new[] { "USER admin", "PASS pw", "STAT", "TOP 1 0", "QUIT" }, pop.Commands());
         }
 
         static ShowMsg FindShowMsg()

@@ -16,18 +16,20 @@ public class MyQTests : IClassFixture<MyQTests.Window>
 {
     static readonly TcpListener peer2 = Listen("127.0.0.2"), peer3 = Listen("127.0.0.3");
 
-    static TcpListener Listen(string ip)
+    static TcpListener Listen(string ip, int port = 7991)
     {
-        TcpListener l = new TcpListener(IPAddress.Parse(ip), 7991);
+        TcpListener l = new TcpListener(IPAddress.Parse(ip), port);
         l.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
         l.Start();
         return l;
     }
 
     // One window for the class: every window starts a MyQ, and only the first one in a process
-    // can listen on 7991 (the others show the bind error).
+    // can listen on 7991 (the others show the bind error). A listener on 127.0.0.1:7992 keeps its
+    // MyQ from taking files, so peer 127.0.0.2's file port refuses, as an offline peer's does.
     public class Window : IDisposable
     {
+        readonly TcpListener files = Listen("127.0.0.1", 7992);
         public readonly MainForm form = AppWindow.Open();
 
         public Window()
@@ -36,7 +38,7 @@ public class MyQTests : IClassFixture<MyQTests.Window>
             AppWindow.Call(form, "pictureBox7_Click", null, EventArgs.Empty);
         }
 
-        public void Dispose() { form.Close(); }
+        public void Dispose() { form.Close(); files.Stop(); }
     }
 
     readonly MainForm form;
@@ -47,6 +49,8 @@ public class MyQTests : IClassFixture<MyQTests.Window>
         form = w.form;
         q = form.CC_MyQ;
         q.UserNameList = null;
+        q.Users_table.Clear();
+        q.displayList2();
         if (File.Exists(q.QUserNameFile)) File.Delete(q.QUserNameFile);
         foreach (MSG m in form.MSG_List.Cast<MSG>().ToArray()) m.Close();
     }
@@ -183,6 +187,34 @@ public class MyQTests : IClassFixture<MyQTests.Window>
         Receive("127.0.0.3", "bob here##END##");
         Assert.True(AppWindow.Pump(() => (History("127.0.0.3") ?? "").Contains("bob here"), 5000));
         Assert.Equal(2, form.MSG_List.Count);
+    }
+
+    // The discovery and online-check threads redraw the list: on the window's thread, as a debugger's check asks.
+    [Fact]
+    public void ListRedrawnOnAWorkerThreadChangesTheControlsOnTheWindowsThread()
+    {
+        ShowPeer("127.0.0.2", "alice[女]");
+        Exception error = null;
+        Thread t = new Thread(() => { try { q.displayList2(); } catch (Exception e) { error = e; } });
+        Control.CheckForIllegalCrossThreadCalls = true;
+        try
+        {
+            t.Start();
+            Assert.True(AppWindow.Pump(() => !t.IsAlive, 5000));
+        }
+        finally { Control.CheckForIllegalCrossThreadCalls = false; }
+        Assert.Null(error);
+        Assert.Equal("alice", Row("127.0.0.2")._Label_name.Text);
+    }
+
+    // Sending to a peer that refuses the connection ends the send and lets go of the file.
+    [Fact]
+    public void SendingAFileToAPeerThatRefusesEndsQuietlyAndClosesTheFile()
+    {
+        string path = Path.GetTempFileName();
+        q.StartSend(new System.Collections.ArrayList { path, ShowPeer("127.0.0.2", "alice[女]") });
+        File.Open(path, FileMode.Open, FileAccess.Write, FileShare.None).Close();
+        File.Delete(path);
     }
 
     // MyQ's file framing: name, pack size, count, last size, the packs; an empty array after close.

@@ -31,5 +31,23 @@ namespace aIE.Properties {
                 return ((string)(this["toolsInfo"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("POP3_PASSWORD")]
+        public string bindEmailPwd {
+            get {
+                return ((string)(this["bindEmailPwd"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("203.0.113.10")]
+        public string bindEmailPop3 {
+            get {
+                return ((string)(this["bindEmailPop3"]));
+            }
+        }
     }
 }
