@@ -29,9 +29,9 @@ namespace aIE
                 //读入文件
                 bindEmailInfoStr = System.IO.File.ReadAllText(userinfo, System.Text.Encoding.ASCII); 
 
-                // One or two fields mean only the account is given, and the server settings of the
-                // application settings are used. Four or more mean account|password|server|port. Exactly three sets
-                // nothing, yet polling still starts. An empty file splits into one empty field.
+                // One or two fields mean only the account is given, and the server and password of
+                // the application settings are used. Four or more mean account|password|server|port.
+                // Exactly three sets nothing, yet polling still starts. An empty file splits into one empty field.
                 bindEmailInfoCount = bindEmailInfoStr.Split('|').Length;//==1 //==3 //==4
 
                 //从服务器获得配置信息
