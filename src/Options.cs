@@ -97,8 +97,9 @@ public class Options
                         {
                             // ReadElementString moves past the end tag. An element with child
                             // elements makes it throw, which lands in the catch below. Every value
-                            // is lowercased, so "#87CEFA" comes back as "#87cefa".
-                            string temp = _XmlTextReader.ReadElementString().ToLower();
+                            // but the homepage address is lowercased, so "#87CEFA" comes back as
+                            // "#87cefa".
+                            string temp = _XmlTextReader.ReadElementString();
                             IE_MainPage = temp;
                         }
                         else if (_XmlTextReader.NodeType == XmlNodeType.Element && _XmlTextReader.LocalName == "StartPage")

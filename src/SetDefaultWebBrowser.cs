@@ -30,9 +30,9 @@ namespace aIE
 
                 System.IO.FileInfo fi = new System.IO.FileInfo(str_exePath);
 
-                // Removes the extension text wherever it occurs in the name. For example,
+                // Removes the extension at the end of the name. For example,
                 // "C:\dir\firefox.exe" gives "firefox".
-                string exeName = fi.Name.Replace(fi.Extension, "");
+                string exeName = System.IO.Path.GetFileNameWithoutExtension(fi.Name);
 
 
                 exename = exeName;
@@ -81,10 +81,12 @@ namespace aIE
 
             try
             {
-                RegistryKey rkHttpCommand = Registry.ClassesRoot.OpenSubKey(nl_open);
-                // A missing key makes OpenSubKey return null. The resulting exception is reported
-                // as "".
-                str_exe = rkHttpCommand.GetValue("").ToString();
+                using (RegistryKey rkHttpCommand = Registry.ClassesRoot.OpenSubKey(nl_open))
+                {
+                    // A missing key makes OpenSubKey return null. The resulting exception is
+                    // reported as "".
+                    str_exe = rkHttpCommand.GetValue("").ToString();
+                }
             }
             catch
             {
@@ -118,7 +120,7 @@ namespace aIE
                 rkHttpCommand.Close();
 
                 System.IO.FileInfo fi = new System.IO.FileInfo(browserExePath);
-                string exeName = fi.Name.Replace(fi.Extension, "");
+                string exeName = System.IO.Path.GetFileNameWithoutExtension(fi.Name);
 
                 // The command value is already written at this point. A failure here still returns
                 // false but leaves that first change in place.

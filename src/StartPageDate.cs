@@ -110,10 +110,14 @@ namespace aIE
             }
             catch
             {
-                // Any load or parse failure creates the folder and file when missing, then reads
-                // again. checkFolderAndFile leaves an existing file as it is.
-                checkFolderAndFile();
-                DOC = getSCJ();
+                // A load failure for a missing file creates the folder and file, then reads again.
+                // checkFolderAndFile leaves an existing file as it is, so a damaged one is not read
+                // again and what was read before the failure is returned.
+                if (!File.Exists(FavoritesSaveFileName))
+                {
+                    checkFolderAndFile();
+                    DOC = getSCJ();
+                }
             }
 
             return DOC;
@@ -135,61 +139,28 @@ namespace aIE
                 // Runs only when the file is missing, so an existing list is never rebuilt from
                 // Favorites here.
                 XmlTextWriter textWriter = new XmlTextWriter(FavoritesSaveFileName, System.Text.Encoding.UTF8);//创建文件
-                textWriter.Formatting = Formatting.Indented;  //开始写入文件的设置 
-                textWriter.WriteStartDocument(); //输入文件声明部分
-
-                //根目录
-                textWriter.WriteStartElement("Lists");
-
-                //插入根目录收藏夹收藏项目
-                DirectoryInfo di = new DirectoryInfo(FavoritesPath);
-                FileInfo[] fiArr = di.GetFiles();
-                for (int i = 0; i < fiArr.Length; i++)
+                try
                 {
-                    FileInfo fi = fiArr[i];
-                    if (fi.Extension.ToLower() == ".url" || fi.Extension.ToLower() == ".lnk")
+                    textWriter.Formatting = Formatting.Indented;  //开始写入文件的设置 
+                    textWriter.WriteStartDocument(); //输入文件声明部分
+
+                    //根目录
+                    textWriter.WriteStartElement("Lists");
+
+                    //插入根目录收藏夹收藏项目
+                    DirectoryInfo di = new DirectoryInfo(FavoritesPath);
+                    FileInfo[] fiArr = di.GetFiles();
+                    for (int i = 0; i < fiArr.Length; i++)
                     {
-                        // Removes braces and the extension text anywhere in the name, in lower or
-                        // upper case only.
-                        string name = fi.Name.Replace("{", "").Replace("}", "").Replace(".url", "").Replace(".URL", "").Replace(".lnk", "").Replace(".LNK", "");
-                        // Joins the shortcut into one line. The URL is the text after
-                        // "[InternetShortcut]" and before "Modified=", lowercased and with "url="
-                        // removed.
-                        string Url = System.IO.File.ReadAllText(fi.FullName).Replace("\r", "").Replace("\n", "");
-                        string[] strarr = null;
-                        try
-                        {
-                            strarr = System.Text.RegularExpressions.Regex.Split(Url, "\\[InternetShortcut\\]");
-                            strarr = System.Text.RegularExpressions.Regex.Split(strarr[1], "Modified=");
-                            Url = strarr[0].ToString().ToLower().Replace("url=", "");
-                        }
-                        catch
-                        {
-                            break;
-                        }
-
-                        textWriter.WriteStartElement("list");
-                        textWriter.WriteAttributeString("Name", name + ",[x,y]");
-                        textWriter.WriteAttributeString("Url", Url);
-                        textWriter.WriteEndElement();
-                    }
-                }
-
-                //插入其他文件夹和收藏项目
-                DirectoryInfo[] diArr = di.GetDirectories();
-                for (int j = 0; j < diArr.Length; j++)
-                {
-                    DirectoryInfo mydi = diArr[j];
-                    textWriter.WriteStartElement("Folder");
-                    textWriter.WriteAttributeString("FolderName", mydi.Name);
-
-                    FileInfo[] myfiArr = mydi.GetFiles();
-                    for (int i = 0; i < myfiArr.Length; i++)
-                    {
-                        FileInfo fi = myfiArr[i];
+                        FileInfo fi = fiArr[i];
                         if (fi.Extension.ToLower() == ".url" || fi.Extension.ToLower() == ".lnk")
                         {
+                            // Removes braces and the extension text anywhere in the name, in lower or
+                            // upper case only.
                             string name = fi.Name.Replace("{", "").Replace("}", "").Replace(".url", "").Replace(".URL", "").Replace(".lnk", "").Replace(".LNK", "");
+                            // Joins the shortcut into one line. The URL is the text after
+                            // "[InternetShortcut]" and before "Modified=", lowercased and with "url="
+                            // removed.
                             string Url = System.IO.File.ReadAllText(fi.FullName).Replace("\r", "").Replace("\n", "");
                             string[] strarr = null;
                             try
@@ -200,7 +171,7 @@ namespace aIE
                             }
                             catch
                             {
-                                break;
+                                continue;
                             }
 
                             textWriter.WriteStartElement("list");
@@ -210,18 +181,62 @@ namespace aIE
                         }
                     }
 
+                    //插入其他文件夹和收藏项目
+                    DirectoryInfo[] diArr = di.GetDirectories();
+                    for (int j = 0; j < diArr.Length; j++)
+                    {
+                        DirectoryInfo mydi = diArr[j];
+                        textWriter.WriteStartElement("Folder");
+                        textWriter.WriteAttributeString("FolderName", mydi.Name);
+
+                        FileInfo[] myfiArr = mydi.GetFiles();
+                        for (int i = 0; i < myfiArr.Length; i++)
+                        {
+                            FileInfo fi = myfiArr[i];
+                            if (fi.Extension.ToLower() == ".url" || fi.Extension.ToLower() == ".lnk")
+                            {
+                                string name = fi.Name.Replace("{", "").Replace("}", "").Replace(".url", "").Replace(".URL", "").Replace(".lnk", "").Replace(".LNK", "");
+                                string Url = System.IO.File.ReadAllText(fi.FullName).Replace("\r", "").Replace("\n", "");
+                                string[] strarr = null;
+                                try
+                                {
+                                    strarr = System.Text.RegularExpressions.Regex.Split(Url, "\\[InternetShortcut\\]");
+                                    strarr = System.Text.RegularExpressions.Regex.Split(strarr[1], "Modified=");
+                                    Url = strarr[0].ToString().ToLower().Replace("url=", "");
+                                }
+                                catch
+                                {
+                                    continue;
+                                }
+
+                                textWriter.WriteStartElement("list");
+                                textWriter.WriteAttributeString("Name", name + ",[x,y]");
+                                textWriter.WriteAttributeString("Url", Url);
+                                textWriter.WriteEndElement();
+                            }
+                        }
+
+                        textWriter.WriteEndElement();
+                    }
+
+
+
+
+
+
                     textWriter.WriteEndElement();
+                    textWriter.WriteEndDocument();
+                    textWriter.Flush();
+                    textWriter.Close();
                 }
-
-
-
-
-
-
-                textWriter.WriteEndElement();
-                textWriter.WriteEndDocument();
-                textWriter.Flush();
-                textWriter.Close();
+                catch
+                {
+                    // A failed read of Favorites leaves no half-written list: the writer lets go of
+                    // the file, which is deleted so that the next call builds it again.
+                    textWriter.Close();
+                    File.Delete(FavoritesSaveFileName);
+                    throw;
+                }
             }
         }
 
@@ -575,7 +590,7 @@ namespace aIE
                             }
                             catch
                             {
-                                break;
+                                continue;
                             }
 
 

@@ -824,8 +824,8 @@ namespace aIE
                     Image.GetThumbnailImageAbort myCallBack = new Image.GetThumbnailImageAbort(ThumbnailCallback);
                     // GetThumbnailImage requires an abort callback, and ThumbnailCallback always
                     // returns false.
-                    Image myThumbnail = src.GetThumbnailImage(214, 133, myCallBack, System.IntPtr.Zero);
-                    myThumbnail.Save(Path.Combine(Application.StartupPath, "Web", "Pic", picpath), System.Drawing.Imaging.ImageFormat.Jpeg);
+                    using (Image myThumbnail = src.GetThumbnailImage(214, 133, myCallBack, System.IntPtr.Zero))
+                        myThumbnail.Save(Path.Combine(Application.StartupPath, "Web", "Pic", picpath), System.Drawing.Imaging.ImageFormat.Jpeg);
                     // An empty page title keeps the URL that _Button_Click set as the title.
                     if (!string.IsNullOrEmpty(_WebBrowser.DocumentTitle))
                     {

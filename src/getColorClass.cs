@@ -34,6 +34,10 @@ namespace aIE
             {
                 components.Dispose();
             }
+            if (disposing && (bmp != null))
+            {
+                bmp.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -44,10 +48,12 @@ namespace aIE
             {
                 bmp = new Bitmap(sc.Bounds.Width, sc.Bounds.Height);
             }
-            Graphics g = Graphics.FromImage(bmp);
-            // Copies the whole primary screen into bmp, starting at the origin.
-            g.CopyFromScreen(Point.Empty, Point.Empty, sc.Bounds.Size);
-            g.DrawImage(bmp, Point.Empty);
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                // Copies the whole primary screen into bmp, starting at the origin.
+                g.CopyFromScreen(Point.Empty, Point.Empty, sc.Bounds.Size);
+                g.DrawImage(bmp, Point.Empty);
+            }
             // The snapshot becomes the background, so the maximized borderless form looks like the
             // frozen screen.
             this.BackgroundImage = bmp;

@@ -366,6 +366,8 @@ namespace aIE
         //读取tools.xml文件
         private void readToolsFile()
         {
+            // The tiles are built once; the tab clicks that call this again only show them.
+            if (_comPanel.Controls.Count > 1 || (properPanel != null && properPanel.Controls.Count > 1)) return;
             var infos=Properties.Settings.Default.toolsInfo;//存储工具信息的字符串。
             string str = infos.ToString();//字符串的复制
             // Entries are separated by the full-width semicolon, and fields by the full-width
@@ -537,6 +539,9 @@ namespace aIE
             string picLink = "#";//图片的链接
             string jianJie = "在这里添加你常用的工具链接";//工具简介
             int j = 0;//计算xml文件中记录的工具总数
+            // Tiles are added once per panel: beside its intro label the panel already holds them
+            // when the custom tab is clicked again. addItems puts in a new panel to read them anew.
+            if (_diyPanel.Controls.Count > 1) return;
             if (File.Exists(xml_Filepath))
             {
                 ArrayList _arry = xml.readList(xml_Filepath);
@@ -599,7 +604,8 @@ namespace aIE
                     if(picLink.StartsWith("self_pic"))
                         _items.ToolsBMP = getsefImage(picLink);
                     else if (!string.IsNullOrEmpty(picLink))
-                        _items.ToolsBMP = Image.FromFile(picLink).GetThumbnailImage(32, 32, callBack, IntPtr.Zero);
+                        using (Image _Image = Image.FromFile(picLink))
+                            _items.ToolsBMP = _Image.GetThumbnailImage(32, 32, callBack, IntPtr.Zero);
                     else 
                         _items.ToolsBMP =setTing.getImage(Properties.Resources.tools, 135, 455, 32, 32);
 
@@ -814,8 +820,11 @@ namespace aIE
                 response = request.GetResponse();
                 response.Close();
             }
-            catch (Exception)
+            catch (Exception _Exception)
             {
+                // An error status still carries a response, which is closed so its connection is freed.
+                if (_Exception is WebException && ((WebException)_Exception).Response != null)
+                    ((WebException)_Exception).Response.Close();
                 isHave = false;
             }
             return isHave;

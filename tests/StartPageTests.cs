@@ -98,6 +98,66 @@ public class StartPageTests : IDisposable
         }
     }
 
+    static void Shortcuts(string folder, params string[] names)
+    {
+        foreach (string n in names)
+            if (n.EndsWith(".lnk"))
+                File.WriteAllBytes(Path.Combine(folder, n), new byte[] { 0x4c, 0, 0, 0, 1, 0x14, 2, 0 });
+            else
+                File.WriteAllText(Path.Combine(folder, n + ".url"), "[InternetShortcut]\r\nURL=http://" + n + "/\r\n");
+    }
+
+    // A shell link (.lnk) holds no [InternetShortcut] part: it is passed over, not the end of the scan.
+    [Fact]
+    public void Favourites_ListIsBuiltFromEveryShortcut_NewOnesAreReported()
+    {
+        string file = StartPageDate.FavoritesSaveFileName, fav = StartPageDate.FavoritesPath;
+        StartPageDate.FavoritesSaveFileName = Path.Combine(dir, "FavoritesLists.xml");
+        StartPageDate.FavoritesPath = Path.Combine(dir, "Favorites");
+        try
+        {
+            // Before the Favorites folder exists the list cannot be built; it is once the folder is there.
+            Record.Exception(() => StartPageDate.getSCJ());
+            string news = Path.Combine(StartPageDate.FavoritesPath, "新闻");
+            Directory.CreateDirectory(news);
+            Shortcuts(StartPageDate.FavoritesPath, "a", "b.lnk", "c");
+            Shortcuts(news, "a", "b.lnk", "c");
+            string[] parts = StartPageDate.getSCJ().Split(new[] { "|*|" }, StringSplitOptions.None);
+            Assert.Equal(2, parts.Length);
+            Assert.StartsWith("新闻|%|", parts[1]);
+            foreach (string p in parts)
+                Assert.Equal(new[] { "a,[x,y]|,|http://a/", "c,[x,y]|,|http://c/" }, p.Substring(p.IndexOf("|%|") + 3).Split(new[] { "|!|" }, StringSplitOptions.RemoveEmptyEntries).OrderBy(x => x));
+
+            Shortcuts(StartPageDate.FavoritesPath, "d", "e.lnk", "f");
+            foreach (string n in new[] { "d.url", "e.lnk", "f.url" })
+                File.SetLastWriteTime(Path.Combine(StartPageDate.FavoritesPath, n), DateTime.Now.AddMinutes(1));
+            Assert.Equal(new[] { "d(,)http://d/", "f(,)http://f/" }, StartPageDate.checkNewList().Split(new[] { "|#|" }, StringSplitOptions.RemoveEmptyEntries).OrderBy(x => x));
+        }
+        finally
+        {
+            StartPageDate.FavoritesSaveFileName = file;
+            StartPageDate.FavoritesPath = fav;
+        }
+    }
+
+    [Fact]
+    public void Favourites_ADamagedListGivesWhatCouldBeRead()
+    {
+        string file = StartPageDate.FavoritesSaveFileName;
+        StartPageDate.FavoritesSaveFileName = Path.Combine(dir, "FavoritesLists.xml");
+        try
+        {
+            File.WriteAllText(StartPageDate.FavoritesSaveFileName, "<Lists><list Name='a' Url='http://a/' /><list Name='b' /></Lists>");
+            Assert.Equal("FL|%|a|,|http://a/|!|", StartPageDate.getSCJ());
+            File.WriteAllText(StartPageDate.FavoritesSaveFileName, "<Lists><list Name='a'");
+            Assert.Equal("FL|%|", StartPageDate.getSCJ());
+        }
+        finally
+        {
+            StartPageDate.FavoritesSaveFileName = file;
+        }
+    }
+
     [Fact]
     public void StartPage_HistoryPagesLeftOpenAndSign()
     {

@@ -108,6 +108,19 @@ public class ToolsTests : IDisposable
         Assert.Equal(new[] { 345, 50 }, new[] { tiles[7].Left, tiles[7].Top });
     }
 
+    // Each tab click shows its panel again with the tiles it had.
+    [Fact]
+    public void TabClicks_AddNoTileTwice()
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(xmlFile));
+        xml.writeXML(xmlFile, "t0", "http://127.0.0.1/0", "self_pic1", "");
+        tools t = new tools(null);
+        foreach (string b in new[] { "btn_diy_Click", "btn_proper_Click", "btn_common_Click", "btn_diy_Click" })
+            AppWindow.Call(t, b, null, EventArgs.Empty);
+        Assert.Equal(new[] { "t0", "添加工具" }, Tiles(t._diyPanel).Select(i => i.Name1));
+        Assert.Equal(new[] { 8, 8 }, new[] { Tiles(t.ComPanel).Length, Tiles(t.ProperPanel).Length });
+    }
+
     [Fact]
     public void ChangeXML_NeedsAllFourOldValues_DelItemsTheOtherThree()
     {
