@@ -822,7 +822,7 @@ namespace aIE
             }
             catch (Exception _Exception)
             {
-                // An error status still carries a response, which is closed so its connection is freed.
+                // An error status still carries a response, which is closed to free its connection.
                 if (_Exception is WebException && ((WebException)_Exception).Response != null)
                     ((WebException)_Exception).Response.Close();
                 isHave = false;
