@@ -713,18 +713,19 @@ public class MyQ : System.Windows.Forms.Panel{
 				Socket PackConnector = (Socket) value;
 				IPEndPoint IPEP = (IPEndPoint) PackConnector.RemoteEndPoint;
 				byte[] bytes = new byte[1024];
+				char[] chars = new char[1024];
+				Decoder _Decoder = Encoding.Default.GetDecoder(); //一个字符可能被两次读取分开
 				string MSG = "";
 				int i = 0;
 				string msg2 = "";
 				try {
 				   for (i = 0; ((i = PackConnector.Receive(bytes)) != 0)&&PackConnector.Connected; Thread.Sleep(8)) {
-					   msg2 = Encoding.Default.GetString(bytes, 0, i);
+					   msg2 = MSG + new string(chars, 0, _Decoder.GetChars(bytes, 0, i, chars, 0));
 					   if (msg2.IndexOf("##END##") > -1) {
-						   msg2 = msg2.Substring(0, msg2.IndexOf("##END##"));
-						   MSG += msg2;
+						   MSG = msg2.Substring(0, msg2.IndexOf("##END##"));
 						   break;
 					   } else {
-						   MSG += msg2;
+						   MSG = msg2;
 				}
 				}
 				} catch {return;}
