@@ -713,7 +713,7 @@ public class MyQ : System.Windows.Forms.Panel{
 				Socket PackConnector = (Socket) value;
 				IPEndPoint IPEP = (IPEndPoint) PackConnector.RemoteEndPoint;
 				byte[] bytes = new byte[1024];
-				char[] chars = new char[1024];
+				char[] chars = new char[Encoding.Default.GetMaxCharCount(bytes.Length)];
 				Decoder _Decoder = Encoding.Default.GetDecoder(); //一个字符可能被两次读取分开
 				string MSG = "";
 				int i = 0;
