@@ -580,7 +580,6 @@ namespace aIE
                 }
                 moveOldP = _CC_Panel;
                 int mX = e.X + _CC_Panel.Left;
-                int mY = e.Y + _CC_Panel.Top;
                 // MXX keeps the pointer position, in strip coordinates, of the first move event of
                 // a drag.
                 if (!moveWZ)
@@ -606,7 +605,7 @@ namespace aIE
                             WS = -1;
                             C_MainForm.moveBiaoQian.Top = C_MainForm.web_list.Top;
                             C_MainForm.moveBiaoQian.Left = _cc.Left + C_MainForm.web_list.Left - 4;
-                            NewMethod();
+                            showMoveBiaoQian();
                             break;
                         }
                         else if (i == (C_MainForm.web_list.Controls.Count - 1) && mX >= _cc.Left + Convert.ToInt32(_cc.Width / 2.0))
@@ -615,7 +614,7 @@ namespace aIE
                             WS = 1;
                             C_MainForm.moveBiaoQian.Top = C_MainForm.web_list.Top;
                             C_MainForm.moveBiaoQian.Left = _cc.Left + _cc.Width + C_MainForm.web_list.Left - 4;
-                            NewMethod();
+                            showMoveBiaoQian();
                             break;
                         }
                         else if (_cc.Left <= mX && (_cc.Left + _cc.Width) >= mX)
@@ -632,7 +631,7 @@ namespace aIE
                                 C_MainForm.moveBiaoQian.Left = _cc.Left + C_MainForm.web_list.Left - 4;
                             }
                             C_MainForm.moveBiaoQian.Top = C_MainForm.web_list.Top;
-                            NewMethod();
+                            showMoveBiaoQian();
                             break;
                         }
                     }
@@ -644,7 +643,7 @@ namespace aIE
             }
         }
 
-        private void NewMethod()
+        private void showMoveBiaoQian()
         {
             // The marker is hidden when its position falls outside the visible strip, as for tabs
             // scrolled out of view.

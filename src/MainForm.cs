@@ -24,11 +24,10 @@ namespace aIE
         //========基本设置（win32常量、变量）================================================
         public bool IsConnected()
         {
-            // Both values are out parameters. The second argument must be 0, and the flags written
+            // The first value is an out parameter. The second argument must be 0, and the flags written
             // to connectionDescription are not used.
             int connectionDescription = 0;
-            bool bo = InternetGetConnectedState(out connectionDescription, 0);
-            return bo;
+            return InternetGetConnectedState(out connectionDescription, 0);
         }
 
         private IContainer components = null;
@@ -121,7 +120,7 @@ namespace aIE
             rValue = C_RWReg.GetRegVal(@"Software\aIE", "MichName", "null");
             if(rValue!="null")
             {
-                string ss = (string)rValue;
+                string ss = rValue;
                 if (ss != HostName)
                 {
                     deleteFolder();
@@ -200,7 +199,7 @@ namespace aIE
 
             //进度条
             progressBar_web = new C_progressBar(this);
-            this.progressBar_web.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
+            this.progressBar_web.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             this.progressBar_web.Location = new System.Drawing.Point(455, 476);
             this.progressBar_web.Name = "progressBar_web";
             this.progressBar_web.Size = new System.Drawing.Size(100, 14);
@@ -248,7 +247,7 @@ namespace aIE
             this.C_list.Height = 308;
             this.C_list.Top = this.pictureBox6.Height + this.pictureBox6.Top;
             this.C_list.Left = this.pictureBox6.Left;
-            this.C_list.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right)));
+            this.C_list.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.C_list.BackColor = System.Drawing.Color.White;
             this.C_list.BorderStyle = BorderStyle.FixedSingle;
             this.C_list.Visible = false;
@@ -444,7 +443,7 @@ namespace aIE
 
             CC_MyQ = new MyQ(this);
             CC_MyQ.Visible = false;
-            CC_MyQ.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
+            CC_MyQ.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             CC_MyQ.Left = this.Width - CC_MyQ.Width - 21;
             CC_MyQ.Top = this.Height - CC_MyQ.Height - 30;
             this.Controls.Add(CC_MyQ);
@@ -685,7 +684,7 @@ namespace aIE
             Mus_TOP = -1 * CC_Music.Height;
             CC_Music.Left = this.Width - CC_Music.Width - 2;
             CC_Music.Top = Mus_TOP;
-            CC_Music.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
+            CC_Music.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.Controls.Add(CC_Music);
             CC_Music.BringToFront();
             CC_Music.M_AxWMP.settings.autoStart = false;

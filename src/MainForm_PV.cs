@@ -76,11 +76,11 @@ namespace aIE
         public bool checkWebUrlIsMusci(String _url)
 		{
 			var _SplitCHAR = _url.Split('?');
-			var _XXXX = _SplitCHAR[0].ToLower();
+			var _UrlPath = _SplitCHAR[0].ToLower();
 			var _Liehou = "";
-			if(_XXXX.Length >= 4)
+			if(_UrlPath.Length >= 4)
 			{
-				_Liehou = _XXXX.Substring(_XXXX.Length - 4).ToLower();
+				_Liehou = _UrlPath.Substring(_UrlPath.Length - 4).ToLower();
 			}
 			
 			// Only .mp3 and .wma open the music dialog and return true; every other address
@@ -353,9 +353,9 @@ namespace aIE
 				_arr = _list;
 			}
 			
-			// Once more than HTLEFT rows exist, the existing rows are refilled in place instead of
+			// Once more than 10 rows exist, the existing rows are refilled in place instead of
 			// new ones being created.
-			if (C_list.Controls.Count > HTLEFT)
+			if (C_list.Controls.Count > 10)
 			{
 				for (int i = 0; i < C_list.Controls.Count; i++)
 				{
@@ -363,10 +363,10 @@ namespace aIE
 					// AddRange calls above are shown at the top. Reordering those calls changes
 					// the ranking.
 					int _R = _arr.Count - i - 1;
-					historyClass _Json;
+					historyClass _historyClass;
 					if (_R >= 0)
 					{
-						_Json = (historyClass)_arr[_R];
+						_historyClass = (historyClass)_arr[_R];
 					}
 					else
 					{
@@ -381,14 +381,14 @@ namespace aIE
 					// 1, so the three must stay in step.
 					PictureBox _PictureBox = (PictureBox)_label.Controls[0];
 					Label _label_url = (Label)_label.Controls[1];
-					Label _label_date = (Label)_label.Controls[2];
+					Label _label_title = (Label)_label.Controls[2];
 					if (_PictureBox.Image != null)
 						_PictureBox.Image.Dispose();
-					if (File.Exists(Application.StartupPath.ToString() + "\\IcoCache\\" + _Json.Domain + ".ico"))
+					if (File.Exists(Application.StartupPath.ToString() + "\\IcoCache\\" + _historyClass.Domain + ".ico"))
 					{
 						try
 						{
-							_PictureBox.Image = Image.FromFile(Path.Combine(Path.Combine(Application.StartupPath, "IcoCache"), _Json.Domain + ".ico"));
+							_PictureBox.Image = Image.FromFile(Path.Combine(Path.Combine(Application.StartupPath, "IcoCache"), _historyClass.Domain + ".ico"));
 						}
 						catch
 						{
@@ -399,8 +399,8 @@ namespace aIE
 					{
 						_PictureBox.Image = Resources.default_ico.ToBitmap();
 					}
-					_label_url.Text = _Json.Url;
-					_label_date.Text = _Json.Title;
+					_label_url.Text = _historyClass.Url;
+					_label_title.Text = _historyClass.Title;
 				}
 			}
 			else
@@ -411,10 +411,10 @@ namespace aIE
 				C_list.Controls.Clear();
 				for (int i = _arr.Count - 1; i >= _arr.Count - 18; i--)
 				{
-					historyClass _Json;
+					historyClass _historyClass;
 					try
 					{
-						_Json = (historyClass)_arr[i];
+						_historyClass = (historyClass)_arr[i];
 					}
 					catch
 					{
@@ -435,11 +435,11 @@ namespace aIE
 					_PictureBox.Top = 3;
 					_PictureBox.Left = 3;
 					_PictureBox.ErrorImage = Resources.default_ico.ToBitmap();
-					if (File.Exists(Application.StartupPath.ToString() + "\\IcoCache\\" + _Json.Domain + ".ico"))
+					if (File.Exists(Application.StartupPath.ToString() + "\\IcoCache\\" + _historyClass.Domain + ".ico"))
 					{
 						try
 						{
-							_PictureBox.Image = Image.FromFile(Path.Combine(Path.Combine(Application.StartupPath, "IcoCache"), _Json.Domain + ".ico"));
+							_PictureBox.Image = Image.FromFile(Path.Combine(Path.Combine(Application.StartupPath, "IcoCache"), _historyClass.Domain + ".ico"));
 						}
 						catch
 						{
@@ -457,32 +457,32 @@ namespace aIE
 					_label_url.Width = C_list.Width - 200;
 					_label_url.Height = 22;
 					_label_url.Top = 0;
-					_label_url.Left = WM_ERASEBKGND;
+					_label_url.Left = 20;
 					_label_url.Padding = new Padding(0, 5, 0, 0);
-					_label_url.Text = _Json.Url;
+					_label_url.Text = _historyClass.Url;
 					_label_url.Anchor = AnchorStyles.Top|AnchorStyles.Left|AnchorStyles.Right;
 
-					Label _label_date = new Label();
-					_label_date.AutoSize = false;
-					_label_date.AutoEllipsis = true;
-					_label_date.Width = C_list.Width - _label_url.Width - 30;
-					_label_date.Height = 22;
-					_label_date.Top = 0;
-					_label_date.Left = _label_url.Width + _label_url.Left;
-					_label_date.Padding = new Padding(0, 5, 0, 0);
-					_label_date.Text = _Json.Title;
-					_label_date.Anchor = AnchorStyles.Top|AnchorStyles.Right;
+					Label _label_title = new Label();
+					_label_title.AutoSize = false;
+					_label_title.AutoEllipsis = true;
+					_label_title.Width = C_list.Width - _label_url.Width - 30;
+					_label_title.Height = 22;
+					_label_title.Top = 0;
+					_label_title.Left = _label_url.Width + _label_url.Left;
+					_label_title.Padding = new Padding(0, 5, 0, 0);
+					_label_title.Text = _historyClass.Title;
+					_label_title.Anchor = AnchorStyles.Top|AnchorStyles.Right;
 
 					_label_url.MouseEnter += new EventHandler(_Label_MouseEnter);
 					_label_url.MouseLeave += new EventHandler(_Label_MouseLeave);
 					_label_url.MouseClick += new MouseEventHandler(_Label_MouseClick);
-					_label_date.MouseEnter += new EventHandler(_Label_MouseEnter);
-					_label_date.MouseLeave += new EventHandler(_Label_MouseLeave);
-					_label_date.MouseClick += new MouseEventHandler(_Label_MouseClick);
+					_label_title.MouseEnter += new EventHandler(_Label_MouseEnter);
+					_label_title.MouseLeave += new EventHandler(_Label_MouseLeave);
+					_label_title.MouseClick += new MouseEventHandler(_Label_MouseClick);
 					
 					_label.Controls.Add(_PictureBox);
 					_label.Controls.Add(_label_url);
-					_label.Controls.Add(_label_date);
+					_label.Controls.Add(_label_title);
 				}
 			}
 		}
@@ -567,8 +567,8 @@ namespace aIE
 			{
 				try
 				{
-					String __2Url = ((WebBrowser)CC_WebBrowser.C_ArrayList[i]).Url.OriginalString.Trim().ToLower();
-					if (__2Url.IndexOf(_MainPageUrl.ToLower()) > -1)
+					String _tabUrl = ((WebBrowser)CC_WebBrowser.C_ArrayList[i]).Url.OriginalString.Trim().ToLower();
+					if (_tabUrl.IndexOf(_MainPageUrl.ToLower()) > -1)
 					{
 						CC_WebBrowser.DingWeiNowWebList(i);
 						return ;
@@ -758,7 +758,7 @@ namespace aIE
 		
 		void aIE选项ToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			NewMethod(OptionPage);
+			locateOrOpen(OptionPage);
 		}
 
 		public void dongtaiMusicTile()
@@ -833,7 +833,7 @@ namespace aIE
 		
 		public Bitmap getImage(Bitmap _Bitmap, int x, int y, int width, int height)
 		{
-			Bitmap bitmap = (Bitmap)_Bitmap;
+			Bitmap bitmap = _Bitmap;
 			Bitmap jietu = new Bitmap(width, height);
 			using (Graphics gr = Graphics.FromImage(jietu))
 			{

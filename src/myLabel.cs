@@ -46,7 +46,6 @@ namespace aIE
             this.Height = Convert.ToInt16((SourSize.Height + lineDistance) * TotalLines);
             this.AutoSize = false;
             float xPoint = 0.0f;
-            float yPoint = 0.0f;
             StringFormat format = new System.Drawing.StringFormat();
             int LastWidthPos = 1;
             // TotalLines is reused as an upper bound on the number of lines, at most one per
