@@ -125,7 +125,7 @@ namespace aIE
             M_List.Visible = false;
             M_List.BorderStyle = BorderStyle.FixedSingle;
             M_List.BackColor = Color.White;
-            M_List.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
+            M_List.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 
             M_P = new Panel();
             M_P.Dock = DockStyle.Fill;

@@ -95,7 +95,7 @@ namespace aIE {
                 // fraction of 195, which is the fixed width of process. For 512 of 1024 bytes, s =
                 // 0.5 and the width is 98, because 97.5 rounds to even; at least 1, as a Bitmap
                 // cannot be zero wide (the first KB of a file over 390 KB).
-                this.process.Image = (Image)getImage(aIE.Properties.Resources.dw, 66, 618, Math.Max(1, Convert.ToInt32(s * 195)), 26);
+                this.process.Image = getImage(aIE.Properties.Resources.dw, 66, 618, Math.Max(1, Convert.ToInt32(s * 195)), 26);
                 this.i++;
                 // The percentage and sizes use the same ratio. 512 of 1024 bytes reads "50%
                 // 0KB/1KB".
@@ -107,17 +107,17 @@ namespace aIE {
         /// 1,572,864 bytes gives "1MB", and 1.5 GB gives "1GB". The largest unit reached is GB.
         /// </summary>
         private string kmg(long v) {
-            string oo = string.Empty;
+            string sizeText = string.Empty;
             long kb = v / 1024;
             if ((kb / 1024) > 0) {
                 long mb = kb / 1024;
                 if ((mb / 1024) > 0) {
-                    oo = Convert.ToString(mb / 1024) + "GB";
-                } else oo = mb.ToString() + "MB";
+                    sizeText = Convert.ToString(mb / 1024) + "GB";
+                } else sizeText = mb.ToString() + "MB";
             } else {
-                oo = kb.ToString() + "KB";
+                sizeText = kb.ToString() + "KB";
             }
-            return oo;
+            return sizeText;
         }
         private bool _loadOver;
         public bool LoadOver { set { _loadOver = value; } get { return _loadOver; } }
@@ -181,7 +181,7 @@ namespace aIE {
         private System.ComponentModel.IContainer components = null;
         public items() {
             InitializeComponent();
-            this.panel1.BackgroundImage = (Image)getImage(aIE.Properties.Resources.dw, 1, 391, 198, 30);
+            this.panel1.BackgroundImage = getImage(aIE.Properties.Resources.dw, 1, 391, 198, 30);
             this.process.BackColor = Color.FromArgb(250,241,242);
             this.Load += new EventHandler(items_Load);
             this.del.MouseEnter += new EventHandler(del_MouseEnter);
@@ -196,12 +196,12 @@ namespace aIE {
         /// </summary>
         private void items_MouseDown(object sender, MouseEventArgs e) {
             items i = this;
-            int callbakcds = this.Parent.Controls.Count;
-            for (int j = 0; j < callbakcds; j++) {
+            int count = this.Parent.Controls.Count;
+            for (int j = 0; j < count; j++) {
                 if (i != (this.Parent.Controls[j] as items).panel2.Parent) {
                     (this.Parent.Controls[j] as items).panel2.BackgroundImage = null;
                 } else {
-                    this.panel2.BackgroundImage = (Image)this.getImage(aIE.Properties.Resources.dw, 0, 422, 205, 38);
+                    this.panel2.BackgroundImage = this.getImage(aIE.Properties.Resources.dw, 0, 422, 205, 38);
                 }
             }
         }
@@ -224,11 +224,11 @@ namespace aIE {
         }
 
         private void del_MouseLeave(object sender, EventArgs e) {
-            del.Image = (Image)CloseImage;
+            del.Image = CloseImage;
         }
 
         private void del_MouseEnter(object sender, EventArgs e) {
-            del.Image = (Image)CloseEnterImage;
+            del.Image = CloseEnterImage;
         }
 
         public class write {
@@ -534,15 +534,15 @@ namespace aIE {
         public static void writeXML(string filename,
                                      string name, string link, string picUrl, string jianji) {
             XmlDocument doc = new XmlDocument();
-            XmlElement childTaxis0 = doc.CreateElement("tools");
-            doc.AppendChild(childTaxis0);
-            XmlElement childTaxi50 = doc.CreateElement("items");
-            childTaxi50.SetAttribute("name", name);
-            childTaxi50.SetAttribute("link", link);
-            childTaxi50.SetAttribute("picUrl", picUrl);
-            childTaxi50.SetAttribute("jianji", jianji);
-            childTaxi50.SetAttribute("time", DateTime.Now.ToString());
-            childTaxis0.AppendChild(childTaxi50);
+            XmlElement root = doc.CreateElement("tools");
+            doc.AppendChild(root);
+            XmlElement item = doc.CreateElement("items");
+            item.SetAttribute("name", name);
+            item.SetAttribute("link", link);
+            item.SetAttribute("picUrl", picUrl);
+            item.SetAttribute("jianji", jianji);
+            item.SetAttribute("time", DateTime.Now.ToString());
+            root.AppendChild(item);
             doc.Save(filename);
         }
 
@@ -557,13 +557,13 @@ namespace aIE {
             doc.XmlResolver = null;
             doc.Load(filename);
             XmlNode root = doc.SelectSingleNode("tools");
-            XmlElement childTaxi50 = doc.CreateElement("items");
-            childTaxi50.SetAttribute("name", name);
-            childTaxi50.SetAttribute("link", link);
-            childTaxi50.SetAttribute("picUrl", picUrl);
-            childTaxi50.SetAttribute("jianji", jianji);
-            childTaxi50.SetAttribute("time", DateTime.Now.ToString());
-            root.AppendChild(childTaxi50);
+            XmlElement item = doc.CreateElement("items");
+            item.SetAttribute("name", name);
+            item.SetAttribute("link", link);
+            item.SetAttribute("picUrl", picUrl);
+            item.SetAttribute("jianji", jianji);
+            item.SetAttribute("time", DateTime.Now.ToString());
+            root.AppendChild(item);
             doc.Save(filename);
         }
 

@@ -17,8 +17,7 @@ namespace aIE
                 try
                 {
                     int i_16 = int.Parse(Str16);
-                    string str_16 = int.Parse(Str16).ToString("X");
-                    return str_16;
+                    return int.Parse(Str16).ToString("X");
                 }
                 catch
                 {
@@ -28,8 +27,7 @@ namespace aIE
             {
                 // AllowHexSpecifier accepts bare digits only, so "1F" parses but "0x1F" throws.
                 int i_10 = int.Parse(Str16, System.Globalization.NumberStyles.AllowHexSpecifier);
-                string str_10 = i_10.ToString();
-                return str_10;
+                return i_10.ToString();
             }
 
 
@@ -133,8 +131,7 @@ namespace aIE
                 // Characters with no GB2312 mapping become '?'. Decoding with the target encoding
                 // turns the bytes back into the same .NET string apart from those replacements.
                 byte[] _gb2312 = System.Text.Encoding.Convert(utf8, gb2312, _utf8);
-                string tmp = gb2312.GetString(_gb2312);
-                return tmp;
+                return gb2312.GetString(_gb2312);
             }
             catch
             { return ""; }
@@ -153,8 +150,7 @@ namespace aIE
                 System.Text.Encoding gb2312 = System.Text.Encoding.GetEncoding("gb2312");
                 byte[] _gb2312 = gb2312.GetBytes(str);
                 byte[] _utf8 = System.Text.Encoding.Convert(gb2312, utf8, _gb2312);
-                string tmp = utf8.GetString(_utf8);
-                return tmp;
+                return utf8.GetString(_utf8);
             }
             catch
             { return ""; }

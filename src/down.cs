@@ -172,7 +172,6 @@ namespace aIE
                 string fileName = string.Empty;
                 string dirs = string.Empty;
                 string saveTime = string.Empty;
-                string fileInfo = string.Empty;
                 bool isDown;
                 int fl = 0;
                 for (int i = 0; i < list.Count; i++)

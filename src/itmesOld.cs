@@ -51,9 +51,9 @@ namespace aIE {
 		public itmesOld() {
 			InitializeComponent();
 
-			openFile.Image		= (System.Drawing.Image) getImage(aIE.Properties.Resources.dw , 19 , 534 , 15 , 15);			
-			pictureBox3.Image	= (System.Drawing.Image) getImage(aIE.Properties.Resources.dw , 0, 552, 23, 26);		
-			pictureBox2.Image	= (System.Drawing.Image) getImage(aIE.Properties.Resources.dw , 0, 535, 15, 14);
+			openFile.Image		= getImage(aIE.Properties.Resources.dw , 19 , 534 , 15 , 15);			
+			pictureBox3.Image	= getImage(aIE.Properties.Resources.dw , 0, 552, 23, 26);		
+			pictureBox2.Image	= getImage(aIE.Properties.Resources.dw , 0, 535, 15, 14);
 			this.BackColor  =  Color.FromArgb(250, 241, 242);//default
 
 			this.MouseEnter+=new EventHandler(itmesOld_MouseEnter);
@@ -67,7 +67,7 @@ namespace aIE {
 			// clicked row gets the highlight strip and downTF set to true.
 			foreach(Control _c in this.Parent.Controls) {
 				if(this == (itmesOld)_c ) {
-					((itmesOld)_c).BackgroundImage = (System.Drawing.Image) getImage(aIE.Properties.Resources.dw , 0, 462, 262, 31);
+					((itmesOld)_c).BackgroundImage = getImage(aIE.Properties.Resources.dw , 0, 462, 262, 31);
 					downTF = true;
 				}
 				else {	
@@ -250,16 +250,16 @@ namespace aIE {
 		/// 23 is hover and x 46 is pressed.
 		/// </summary>
 		private void pictureBox3_MouseEnter(object sender, System.EventArgs e) {
-			pictureBox3.Image	= (System.Drawing.Image) getImage(aIE.Properties.Resources.dw , 23, 552, 23, 26);		
+			pictureBox3.Image	= getImage(aIE.Properties.Resources.dw , 23, 552, 23, 26);		
 		}
 
 		private void pictureBox3_MouseLeave(object sender, System.EventArgs e) {
-			pictureBox3.Image	= (System.Drawing.Image) getImage(aIE.Properties.Resources.dw , 0, 552, 23, 26);		
+			pictureBox3.Image	= getImage(aIE.Properties.Resources.dw , 0, 552, 23, 26);		
 
 		}
 
 		private void pictureBox3_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
-			pictureBox3.Image	= (System.Drawing.Image) getImage(aIE.Properties.Resources.dw , 46, 552, 23, 26);			
+			pictureBox3.Image	= getImage(aIE.Properties.Resources.dw , 46, 552, 23, 26);			
 			
 		}
 

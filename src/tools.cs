@@ -92,7 +92,7 @@ namespace aIE
             btn_common.Text = "常用工具";
             btn_common.ForeColor = Color.FromArgb(160, 160, 160);
             btn_common.TextAlign = ContentAlignment.MiddleCenter;
-            btn_common.MouseDown += new MouseEventHandler(btn_sure_MouseDown);
+            btn_common.MouseDown += new MouseEventHandler(btn_common_MouseDown);
             btn_common.BackgroundImage = setTing.getImage(Properties.Resources.tools, 0, 352, 60, 21);
             btn_common.Click += new EventHandler(btn_common_Click);
             panelItems.Controls.Add(btn_common);
@@ -157,11 +157,11 @@ namespace aIE
         #endregion
         #region btn_mouse
         //常用工具按钮
-        private void btn_sure_MouseUp(object sender, MouseEventArgs e)
+        private void btn_common_MouseUp(object sender, MouseEventArgs e)
         {
             btn_common.BackgroundImage = setTing.getImage(Properties.Resources.tools, 0, 352, 60, 21);
         }
-        private void btn_sure_MouseDown(object sender, MouseEventArgs e)
+        private void btn_common_MouseDown(object sender, MouseEventArgs e)
         {
             btn_diy.BackgroundImage = setTing.getImage(Properties.Resources.tools, 0, 352, 60, 21);
             btn_proper.BackgroundImage = setTing.getImage(Properties.Resources.tools, 0, 352, 60, 21);
@@ -327,7 +327,7 @@ namespace aIE
                     }
                     catch { }
                 }
-                // The custom tools navigate without NewMethod, so the content area is shown here.
+                // The custom tools navigate without showWebContent, so the content area is shown here.
                 panelContent.Visible = true;
                 return _showPanel;
             }
@@ -926,13 +926,13 @@ namespace aIE
             lbTxt.Visible = true;
             Label _labName = (Label)((toolItems)sender).Controls[1];
             if (JugeWebURL(this.getUrl(_labName.Text.Trim())))
-                NewMethod(_labName);
+                showWebContent(_labName);
         }
         /// <summary>
         /// 显示web窗口内容
         /// </summary>
         /// <param name="_lab"></param>
-        private void NewMethod(Label _lab)
+        private void showWebContent(Label _lab)
         {
             string _url = this.getUrl(_lab.Text.Trim());
             Boolean is_Mapageview = false;
@@ -962,7 +962,7 @@ namespace aIE
             lbTxt.Visible = true;
             Label _labName = (Label)((toolItems)((PictureBox)sender).Parent).Controls[1];
             if (JugeWebURL(this.getUrl(_labName.Text.Trim())))
-                NewMethod(_labName);
+                showWebContent(_labName);
         }
         private void _itemsLb(object sender, EventArgs e)
         {
@@ -973,7 +973,7 @@ namespace aIE
             Label _labName = (Label)sender;
 
             if (JugeWebURL(this.getUrl(_labName.Text.Trim())))
-                NewMethod(_labName);
+                showWebContent(_labName);
         }
         #endregion
         #region 常用工具的事件方法
@@ -1019,7 +1019,7 @@ namespace aIE
             Label _labName = (Label)((toolItems)((PictureBox)sender).Parent).Controls[1];
 
             if (JugeWebURL(this.getUrl(_labName.Text.Trim())))
-                NewMethod(_labName);
+                showWebContent(_labName);
         }
         private void itmelb_Click(object sender, EventArgs e)
         {
@@ -1029,7 +1029,7 @@ namespace aIE
             lbTxt.Visible = true;
             Label _labName = (Label)sender;
             if (JugeWebURL(this.getUrl(_labName.Text.Trim())))
-                NewMethod(_labName);
+                showWebContent(_labName);
         }
         private void item_Click(object sender, EventArgs e)
         {
@@ -1039,7 +1039,7 @@ namespace aIE
             lbTxt.Visible = true;
             Label _labName = (Label)((toolItems)sender).Controls[1];
             if (JugeWebURL(this.getUrl(_labName.Text.Trim())))
-                NewMethod(_labName);
+                showWebContent(_labName);
         }
         #endregion
         /// <summary>
