@@ -612,12 +612,12 @@ namespace aIE
             // ignored, and Directory.Delete fails silently on a folder that is still not empty.
             DirectoryInfo dir = new DirectoryInfo(FolderPath);
             DirectoryInfo[] sdfile = dir.GetDirectories();
-            FileInfo[] dirs = dir.GetFiles();
-            for (int i = 0; i < dirs.Length; i++)
+            FileInfo[] files = dir.GetFiles();
+            for (int i = 0; i < files.Length; i++)
             {
                 try
                 {
-                    File.Delete(dirs[i].FullName);
+                    File.Delete(files[i].FullName);
                 }
                 catch
                 { }

@@ -267,7 +267,7 @@ namespace aIE
                 _Label.AutoSize = false;
                 _Label.AutoEllipsis = true;
                 _Label.Width = _PictureBox2.Width;
-                _Label.Top = (int)_PictureBox2.Height + (int)_PictureBox2.Top + 2;
+                _Label.Top = _PictureBox2.Height + _PictureBox2.Top + 2;
                 _Label.Left = Convert.ToInt32((_Panel1.Width - _Label.Width) / 2.0);
                 _Label.Text = name;
                 // A tile counts as filled only when both title and URL are present. Otherwise it
@@ -280,8 +280,8 @@ namespace aIE
                         // The stored image is redrawn at the 214×133 size of the picture box. If
                         // the file is missing or unreadable, Image stays null and the tile reacts
                         // to hover like an empty one.
-                        Bitmap picture = new Bitmap(Image.FromFile(Path.Combine(Application.StartupPath, "Web", "Pic", picpath)) as Image, _PictureBox2.Width, _PictureBox2.Height);
-                        _PictureBox2.BackgroundImage = picture as Image;
+                        Bitmap picture = new Bitmap(Image.FromFile(Path.Combine(Application.StartupPath, "Web", "Pic", picpath)), _PictureBox2.Width, _PictureBox2.Height);
+                        _PictureBox2.BackgroundImage = picture;
                         _PictureBox2.Image = Properties.Resources.kj_t;
                     }
                     catch
@@ -846,8 +846,8 @@ namespace aIE
                             PictureBox _PictureBox = (PictureBox)_Panel1.Controls[i];
                             if (_PictureBox.Name == "P_pic")
                             {
-                                Bitmap picture = new Bitmap(Image.FromFile(Path.Combine(Application.StartupPath, "Web", "Pic", picpath)) as Image, _PictureBox.Width, _PictureBox.Height);
-                                _PictureBox.BackgroundImage = picture as Image;
+                                Bitmap picture = new Bitmap(Image.FromFile(Path.Combine(Application.StartupPath, "Web", "Pic", picpath)), _PictureBox.Width, _PictureBox.Height);
+                                _PictureBox.BackgroundImage = picture;
                                 _PictureBox.Image = Properties.Resources.kj_t;
                             }
                         }
@@ -857,7 +857,7 @@ namespace aIE
                             Label _Label = (Label)_Panel1.Controls[i];
                             if (_Label.Name == "Title")
                             {
-                                _Label.Text = (string)_Panel1.AccessibleName;
+                                _Label.Text = _Panel1.AccessibleName;
                             }
                         }
                         catch { }
