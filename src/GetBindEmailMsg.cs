@@ -121,7 +121,7 @@ namespace aIE
                 ArrayList NowMessages_ArrayList;
                 try
                 {
-                    NowMessages_ArrayList = NewMethod();
+                    NowMessages_ArrayList = getMailList();
                 }
                 catch
                 {
@@ -136,20 +136,20 @@ namespace aIE
                 {
                     for (int i = 0; i < NowMessages_ArrayList.Count; i++)
                     {
-                        bool flag1 = true;
+                        bool isNew = true;
                         String str = NowMessages_ArrayList[i].ToString();
                         for (int j = 0; j < NewMessages_ArrayList.Count; j++)
                         {
                             String old = NewMessages_ArrayList[j].ToString();
                             if (old == str)
                             {
-                                flag1 = false;
+                                isNew = false;
                                 break;
                             }
                         }
                         // Only the first unseen message of a round is announced. The others go
                         // into the baseline below and are never announced.
-                        if (flag1)
+                        if (isNew)
                         {
                             newMsgg = str;
                             tishi = true;
@@ -165,7 +165,7 @@ namespace aIE
             }
         }
 
-        private System.Collections.ArrayList NewMethod()
+        private System.Collections.ArrayList getMailList()
         {
             
             // Exceptions from the POP3 call are not caught here; Do ends the polling thread on them.

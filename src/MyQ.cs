@@ -739,7 +739,7 @@ public class MyQ : System.Windows.Forms.Panel{
 				PackConnector.Close();
 				}
 			}
-			public void NewMethod(Socket Mchat, string fileName,IPEndPoint ep, Byte[] buff,ref int len,ref string msg) {
+			public void receiveFile(Socket Mchat, string fileName,IPEndPoint ep, Byte[] buff,ref int len,ref string msg) {
 				string fileend = msg.Substring(msg.LastIndexOf('.')); //截取所发送来文件的后缀名
 				FileStream fs = new FileStream(fileName + fileend, FileMode.OpenOrCreate, FileAccess.Write);
 			
@@ -834,10 +834,10 @@ public class MyQ : System.Windows.Forms.Panel{
 				while (true) {
 					try {
 					string localip2 = System.Net.Dns.Resolve(System.Environment.MachineName).AddressList[0].ToString();
-					string localip = localip2.Substring(0, localip2.LastIndexOf('.') + 1) + "255";
+					string broadcastip = localip2.Substring(0, localip2.LastIndexOf('.') + 1) + "255";
 					UdpClient ucSend = new UdpClient();
 					ucSend.EnableBroadcast = true;
-					IPEndPoint iep2 = new IPEndPoint(IPAddress.Parse(localip), 7990);
+					IPEndPoint iep2 = new IPEndPoint(IPAddress.Parse(broadcastip), 7990);
 					string sendname = System.Net.Dns.GetHostName();
 				if(UserNameList != null)
 				{
@@ -868,7 +868,7 @@ public class MyQ : System.Windows.Forms.Panel{
 					try {
 					foreach (DictionaryEntry de in new Hashtable(Users_table)) {
 							try {
-							string KKK = System.Net.Dns.Resolve(System.Environment.MachineName).AddressList[0].ToString();
+							string localip = System.Net.Dns.Resolve(System.Environment.MachineName).AddressList[0].ToString();
 							Socket Msocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 							IPEndPoint send = new IPEndPoint(IPAddress.Parse(de.Key.ToString()), 7991);
 							Msocket.Connect(send);
